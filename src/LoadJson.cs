@@ -6,7 +6,7 @@ public class LoadJson
     /// Reads a file under StreamingAssets/JsonFile and parses it; returns the default value for an
     /// empty file. The reader is never closed.
     /// </summary>
-    private static T JsonType<T>(string jsonFile)
+    public static T JsonType<T>(string jsonFile)
     {
         //include the position of the file
         string path = Application.streamingAssetsPath + "/JsonFile/" + jsonFile;

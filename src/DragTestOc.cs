@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Added by TestPreOC to its test roles; nothing calls it.
+/// </summary>
+public class DragTestOc : MonoBehaviour {
+}

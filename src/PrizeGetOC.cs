@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A role's reply with the prize it gives. The prize is given as the view is shown.
+/// </summary>
+public class PrizeGetOC : MonoBehaviour {
+	public int ids;
+	public Image portraitImg;
+	public Text nameText;
+	public Text contentText;
+	public Text goodsText;
+	public Button closeBtn;
+
+	/// <summary>
+	/// Set ids to a story first: its replyContent is "roleID；reply；wrong-choice reply".
+	/// </summary>
+	public void initView () {
+		Story story = FileC.instance.jsonStoryArr [ids];
+		string[] replyArr = UtilityFunc.StringToStringArray (story.replyContent);
+		InitViewFree (int.Parse (replyArr [0]), UtilityFunc.StringTransform (replyArr [1]), story.prizeType, story.prizeNum);
+	}
+
+	public void InitViewFree (int roleID, string contentString, int goodsID, int goodsNum) {
+		if (roleID == -1) {
+			portraitImg.sprite = Resources.Load ("Images/Born/born" + PlayerPrefs.GetInt ("playerborn") + "sex" + PlayerPrefs.GetInt ("playersex"), typeof(Sprite)) as Sprite;
+			nameText.text = PlayerPrefs.GetString ("playername");
+		} else {
+			portraitImg.sprite = Resources.Load ("Images/Role/role" + roleID + "m", typeof(Sprite)) as Sprite;
+			Role role = FileC.instance.jsonRoleArr [roleID];
+			nameText.text = role.ids == 5 ? PlayerPrefs.GetString ("playerxiaobainame") : role.name;
+		}
+		contentText.text = contentString;
+
+		// Negative goods ids are the currencies ChangeGoods takes.
+		UtilityFunc.ChangeGoods (goodsID, goodsNum);
+		goodsText.text = UtilityFunc.GoodsName (goodsID) + " +" + goodsNum;
+
+		closeBtn.onClick.AddListener (() => {
+			Destroy (gameObject);
+		});
+	}
+}
