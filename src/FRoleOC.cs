@@ -302,7 +302,6 @@ public class FRoleOC : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHand
 
 	private void ChangeHitRectState(bool enable) {
 		GameObject hitView1 = hitView().gameObject;
-		hitView1.SetActive (enable);
 
 		// Hit rects are cleared on hide because a hidden rect gets no exit event and would
 		// otherwise keep touch_in for the next drop.
@@ -312,5 +311,6 @@ public class FRoleOC : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHand
 				childRects [i].touch_in = false;
 			}
 		}
+		hitView1.SetActive (enable);
 	}
 }

@@ -15,6 +15,9 @@ public class GoodsChooseOC : MonoBehaviour
 	{
 		var goodsArr= UtilityFunc.GoodsByType (GoodsType.GoodsTypeUtility, 0);
 		int goodsAmount = goodsArr?.Count ?? 0;
+		closeBtn.onClick.AddListener (() => {
+			Destroy (gameObject);
+		});
 		if (goodsAmount == 0)
 			return;
 		
@@ -32,13 +35,8 @@ public class GoodsChooseOC : MonoBehaviour
 		}
 
 		foreach (var eachGoods in goodsArr) {
-			// Every cell receives the count of distinct goods, not the amount held of each item.
-			AddGoods (eachGoods.ids, goodsAmount);
+			AddGoods (eachGoods.ids, eachGoods.num);
 		}
-
-		closeBtn.onClick.AddListener (() => {
-			Destroy (gameObject);
-		});
 	}
 
 	private void AddGoods(int goodsID, int goodsNum) {
