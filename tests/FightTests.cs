@@ -345,24 +345,131 @@ public class FightTests
 		Assert.True(Play.Get<SkillPanelOC>(Field + "SkillPanel").gentleBtn.gameObject.activeSelf);
 	}
 
-	[Fact]
-	public void Dbg()
+	// Role 80 (blood 3, rebound 5, luck 30) hits the player first and steals 33; the player (level 20,
+	// treasure 20: blood 5) hits back for 151, steals 5% of 80's hp, and is struck back on a roll under 30.
+	[Theory]
+	[InlineData(1, false)]
+	[InlineData(3, true)]
+	public void Life_steal_and_rebound(int seed, bool rebound)
 	{
-		for (int seed = 1; seed < 40; seed++) {
-			Save(30, seed);
-			Fight(new[] { 8, 7, 7 }, -1, 0, 2);
-			ToEnd();
-			System.Console.WriteLine("SEED " + seed + " top " + UtilityFunc.GoodsAmount(16));
-		}
-		for (int seed = 1; seed < 20; seed++) {
-			Save(20, seed);
-			PlayerPrefs.SetInt("playerTreasure1", 20);
-			UtilityFunc.FightDataRefresh();
-			Fight(new[] { 80 }, -2);
-			Assert.True(Next());
-			int php = Role(-1).Hp, ehp = Role(80).Hp;
-			Play.Click(Panel + "Skills/Btn1");
-			System.Console.WriteLine("SEED " + seed + " passive " + php + " " + ehp + " -> " + Role(-1).Hp + " " + Role(80).Hp + " " + string.Join("|", Play.Texts()));
-		}
+		Save(20, seed);
+		PlayerPrefs.SetInt("playerTreasure1", 20);
+		UtilityFunc.FightDataRefresh();
+		Fight(new[] { 80 }, -2);
+		Assert.True(Next());
+		Assert.Equal(1060 + 33, Role(80).Hp);
+		Assert.Equal(1100 - 144, Role(-1).Hp);
+		Play.Click(Panel + "Skills/Btn1");
+		Assert.Equal(1093 - 151, Role(80).Hp);
+		Assert.Equal(956 + 54 - (rebound ? 55 : 0), Role(-1).Hp);
+		Assert.Equal(rebound, Play.Texts().Contains("反伤 -55"));
+	}
+
+	// The player (weapon 4 and treasure 17: avoid 7) starts and fells role 7 at once, so the lifetime
+	// round count stays as saved: flowers or wine on its multiples of 3, 10, 50 and 100.
+	[Theory]
+	[InlineData(7, 0)]
+	[InlineData(9, 1)]
+	[InlineData(10, 2)]
+	[InlineData(50, 3)]
+	[InlineData(100, 5)]
+	public void Flowers_or_wine_on_the_round_multiples(int round, int count)
+	{
+		Save(30);
+		PlayerPrefs.SetInt("playerWeapon", 4);
+		PlayerPrefs.SetInt("playerTreasure1", 17);
+		PlayerPrefs.SetInt("playerfightRound", round);
+		UtilityFunc.FightDataRefresh();
+		Fight(new[] { 7 }, -2);
+		ToEnd();
+		Assert.Equal(round, PlayerPrefs.GetInt("playerfightRound"));
+		Assert.Equal(count, UtilityFunc.GoodsAmount(51) + UtilityFunc.GoodsAmount(52));
+	}
+
+	// Place 18 drops goods 37 at 100%, only while the place's level is 0.
+	[Theory]
+	[InlineData(0, 1)]
+	[InlineData(1, 0)]
+	public void A_once_only_place_drop(int cleared, int got)
+	{
+		Save(30);
+		for (int i = 0; i < cleared; i++) UtilityFunc.PlaceLevelAdd(18);
+		Fight(new[] { 21, 7, 7 }, 18);
+		ToEnd();
+		Assert.Equal(got, UtilityFunc.GoodsAmount(37));
+		Assert.Equal(cleared + 1, UtilityFunc.PlaceLevel(18));
+	}
+
+	// Chapter 0 has three stages and top goods 16: progress moves on only from the saved stage.
+	[Theory]
+	[InlineData(1, 2, 0, 2, 1, 0, true)]
+	[InlineData(3, 2, 0, 2, 1, 0, false)]
+	[InlineData(1, 1, 0, 1, 0, 2, false)]
+	[InlineData(1, 0, 0, 2, 0, 2, false)]
+	public void A_chapter_win_moves_the_saved_progress(int seed, int stage, int savedChapter, int savedStage, int chapter, int level, bool top)
+	{
+		Save(30, seed);
+		PlayerPrefs.SetInt("playerTxdyChapter", savedChapter);
+		PlayerPrefs.SetInt("playerTxdyChapterLevel", savedStage);
+		Fight(UtilityFunc.EnemyTeamSort(UtilityFunc.StringToStringArray(FileC.instance.jsonTxdyArr[0].fighters)[stage]), -1, 0, stage);
+		ToEnd();
+		Assert.Equal(chapter, PlayerPrefs.GetInt("playerTxdyChapter"));
+		Assert.Equal(level, PlayerPrefs.GetInt("playerTxdyChapterLevel"));
+		GoodsOC[] won = Play.Get<Transform>(Result + "goodsContent").GetComponentsInChildren<GoodsOC>();
+		Assert.Equal(top, won.Skip(1).Any(g => g.ids == 16));
+		Assert.Equal(stage < 2, GameObject.Find(Result + "nextBtn") != null);
+	}
+
+	// A duel (as RoleDetailOC starts it) counts its win with the turns spared, or its loss; back goes to Map.
+	[Theory]
+	[InlineData(30, 1, 0)]
+	[InlineData(0, 0, 1)]
+	public void A_duel_is_recorded(int level, int win, int lose)
+	{
+		Save(level);
+		Fight(new[] { 53 + 30 * lose }, -2);
+		Assert.True(Next());
+		if (win == 1) Play.Click(Panel + "gentleBtn");
+		ToEnd();
+		int id = 53 + 30 * lose;
+		DbAccess db = new DbAccess(UtilityFunc.PreDbPathName());
+		// The test project has no reference to the SQLite assembly: the game's reader is read as an IDataReader.
+		System.Data.IDataReader row = (System.Data.IDataReader)typeof(DbAccess).GetMethod("SelectWhere")
+			.Invoke(db, new object[] { "fight", null, new[] { "ids" }, new[] { "=" }, new[] { id.ToString() } });
+		Assert.True(row.Read());
+		Assert.Equal(new[] { win, lose, win }, new[] { row.GetInt32(row.GetOrdinal("win")), row.GetInt32(row.GetOrdinal("lose")), row.GetInt32(row.GetOrdinal("gentle")) });
+		db.CloseSqlConnection();
+		Play.Click(Result + "backBtn");
+		Assert.Equal("Map", EngineHost.CurrentScene);
+	}
+
+	// Places 161 and 199 play their scenes and give their prizes instead of the result panel.
+	[Theory]
+	[InlineData(161, new[] { 76, 76 }, "冰封老人", 93, 1)]
+	[InlineData(199, new[] { 87, 75, 75 }, "傅小希", 52, 10)]
+	public void Places_161_and_199_give_their_own_prizes(int place, int[] enemies, string giver, int goods, int num)
+	{
+		Save(60);
+		UtilityFunc.AddFriend(5);
+		Fight(enemies, place);
+		ToEnd();
+		Assert.Null(GameObject.Find("FightResult(Clone)"));
+		Assert.Equal(giver, Text("View/PrizeGet(Clone)/nameText"));
+		Assert.Equal(num, UtilityFunc.GoodsAmount(goods));
+		Assert.Equal(1, UtilityFunc.PlaceLevel(place));
+		Assert.Equal(place == 199 ? 1 : 0, UtilityFunc.FriendState(5));
+	}
+
+	[Theory]
+	[InlineData(8, -1, new[] { 7, 7, 8 }, "Map")]
+	[InlineData(-1, 0, new[] { 7 }, "JiangHu")]
+	public void The_run_button_leaves(int place, int chapter, int[] enemies, string scene)
+	{
+		Save(10);
+		Fight(enemies, place, chapter, chapter);
+		Assert.True(Next());
+		EngineHost.Step();
+		Play.Click(Panel + "runBtn");
+		Assert.Equal(scene, EngineHost.CurrentScene);
 	}
 }
