@@ -22,14 +22,7 @@ public class PrizeGetOC : MonoBehaviour {
 	}
 
 	public void InitViewFree (int roleID, string contentString, int goodsID, int goodsNum) {
-		if (roleID == -1) {
-			portraitImg.sprite = Resources.Load ("Images/Born/born" + PlayerPrefs.GetInt ("playerborn") + "sex" + PlayerPrefs.GetInt ("playersex"), typeof(Sprite)) as Sprite;
-			nameText.text = PlayerPrefs.GetString ("playername");
-		} else {
-			portraitImg.sprite = Resources.Load ("Images/Role/role" + roleID + "m", typeof(Sprite)) as Sprite;
-			Role role = FileC.instance.jsonRoleArr [roleID];
-			nameText.text = role.ids == 5 ? PlayerPrefs.GetString ("playerxiaobainame") : role.name;
-		}
+		RoleState.ShowRole (portraitImg, nameText, roleID);
 		contentText.text = contentString;
 
 		// Negative goods ids are the currencies ChangeGoods takes.

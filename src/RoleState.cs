@@ -88,6 +88,11 @@ public class RoleState : MonoBehaviour {
 	/// Portrait and name as the companions screen shows them; -1 is the player.
 	/// </summary>
 	public void InitView (int roleID) {
+		ShowRole (portraitImg, nameText, roleID);
+		chooseOutline.gameObject.SetActive (false);
+	}
+
+	public static void ShowRole (Image portraitImg, Text nameText, int roleID) {
 		if (roleID == -1) {
 			portraitImg.sprite = Resources.Load ("Images/Born/born" + PlayerPrefs.GetInt ("playerborn") + "sex" + PlayerPrefs.GetInt ("playersex"), typeof(Sprite)) as Sprite;
 			nameText.text = PlayerPrefs.GetString ("playername");
@@ -96,7 +101,6 @@ public class RoleState : MonoBehaviour {
 			Role role = FileC.instance.jsonRoleArr [roleID];
 			nameText.text = role.ids == 5 ? PlayerPrefs.GetString ("playerxiaobainame") : role.name;
 		}
-		chooseOutline.gameObject.SetActive (false);
 	}
 
 	/// <summary>

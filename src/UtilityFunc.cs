@@ -1736,7 +1736,6 @@ public class UtilityFunc : MonoBehaviour
 			int newlose = win ? oldLose : oldLose + 1;
 			int newwin = win ? oldWin + 1 : oldWin;
 
-			if (win) {
 				db.UpdateWhere ("fight", new string[] {
 					"gentle",
 					"lose",
@@ -1747,7 +1746,6 @@ public class UtilityFunc : MonoBehaviour
 					newlose.ToString (),
 					newwin.ToString ()
 				}, new string[]{ "ids" }, new string[]{ "=" }, new string[]{ enemyIds.ToString () });
-			}
 
 		} else {
 			// The first record of an opponent stores gentle, lose and win in that column order

@@ -53,7 +53,6 @@ namespace UnityEngine
 		internal bool placeholder, asset, kept, selfActive = true;
 		public string tag = "Untagged";
 
-		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name) : this (name, false, null) { }
 
 		internal GameObject (string name, bool placeholder, Transform parent)
@@ -148,8 +147,6 @@ namespace UnityEngine
 			EngineHost.Resume (co);
 			return co;
 		}
-
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public sealed class WaitForSeconds
@@ -166,17 +163,16 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Vector3 localEulerAngles;
 
-		public Transform parent { get { return parentT; } set { SetParent (value); } }
+		public Transform parent { get { return parentT; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children [index]; }
 		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
+		public Transform GetChild (int index) { return children [index]; }
 
 		public Vector3 position {
 			get { return parentT == null ? localPosition : parentT.position + localPosition; }
 			set { localPosition = parentT == null ? value : value - parentT.position; }
 		}
 		public Quaternion rotation { get { return Quaternion.Euler (localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-		public Vector3 up { get { return new Vector3 (0, 1, 0); } }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 		public void SetParent (Transform p, bool worldPositionStays)

@@ -261,6 +261,7 @@ public class FightTests
 		Assert.Equal(643, Role(-1).Hp);
 		Cast(skill);
 		Assert.Equal(value, Value(target, member));
+		Assert.Equal(target == -1 ? "Images/Gif/mskill0" : "Images/Gif/nskill0", Play.Get<Image>(Field + "GifImage(Clone)").sprite.name);
 		Assert.Empty(EngineHost.errors);
 	}
 
@@ -420,24 +421,25 @@ public class FightTests
 		Assert.Equal(stage < 2, GameObject.Find(Result + "nextBtn") != null);
 	}
 
-	// A duel (as RoleDetailOC starts it) counts its win with the turns spared, or its loss; back goes to Map.
+	// A duel (as RoleDetailOC starts it) counts its win with the turns spared, or its loss, on a first
+	// record or on one kept from an earlier win; back goes to Map.
 	[Theory]
-	[InlineData(30, 1, 0)]
-	[InlineData(0, 0, 1)]
-	public void A_duel_is_recorded(int level, int win, int lose)
+	[InlineData(53, 30, 0, 1, 0, 1)]
+	[InlineData(83, 0, 0, 0, 1, 0)]
+	[InlineData(83, 0, 1, 1, 1, 0)]
+	public void A_duel_is_recorded(int foe, int level, int wonBefore, int win, int lose, int gentle)
 	{
 		Save(level);
-		Fight(new[] { 53 + 30 * lose }, -2);
-		Assert.True(Next());
-		if (win == 1) Play.Click(Panel + "gentleBtn");
+		if (wonBefore > 0) UtilityFunc.FightOneVOneResult(foe, 0, true);
+		Fight(new[] { foe }, -2);
+		if (Next()) Play.Click(Panel + "gentleBtn");
 		ToEnd();
-		int id = 53 + 30 * lose;
 		DbAccess db = new DbAccess(UtilityFunc.PreDbPathName());
 		// The test project has no reference to the SQLite assembly: the game's reader is read as an IDataReader.
 		System.Data.IDataReader row = (System.Data.IDataReader)typeof(DbAccess).GetMethod("SelectWhere")
-			.Invoke(db, new object[] { "fight", null, new[] { "ids" }, new[] { "=" }, new[] { id.ToString() } });
+			.Invoke(db, new object[] { "fight", null, new[] { "ids" }, new[] { "=" }, new[] { foe.ToString() } });
 		Assert.True(row.Read());
-		Assert.Equal(new[] { win, lose, win }, new[] { row.GetInt32(row.GetOrdinal("win")), row.GetInt32(row.GetOrdinal("lose")), row.GetInt32(row.GetOrdinal("gentle")) });
+		Assert.Equal(new[] { win, lose, gentle }, new[] { row.GetInt32(row.GetOrdinal("win")), row.GetInt32(row.GetOrdinal("lose")), row.GetInt32(row.GetOrdinal("gentle")) });
 		db.CloseSqlConnection();
 		Play.Click(Result + "backBtn");
 		Assert.Equal("Map", EngineHost.CurrentScene);

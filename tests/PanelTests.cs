@@ -496,7 +496,7 @@ public class PanelTests
 		Assert.Contains(say.sayingText.text, FileC.instance.jsonRoleArr[2].saying.Split('；'));
 		Assert.Equal("Sound/cv/2", FileC.instance.roleSaySound.clip.name);
 		GifImage gif = Open<GifImage>("GifImage");
-		gif.InitGifImage(GifImage.GifType.GifTypeDead, Vector3.zero, gif.transform);
+		gif.InitGifImage(GifImage.GifType.GifTypeDead, new Vector3(0, 0, 0), gif.transform);
 		Assert.Equal("Images/Gif/dead0", gif.transform.GetChild(0).GetComponent<Image>().sprite.name);
 		EngineHost.Run(4);
 		Assert.Null(Live("BigGif(Clone)"));
