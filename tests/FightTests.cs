@@ -119,6 +119,8 @@ public class FightTests
 		Assert.Equal(0, FileC.instance.jsonGoodsArr[won[0].ids].star);
 		Assert.All(won, g => Assert.True(UtilityFunc.GoodsAmount(g.ids) > 0));
 		Assert.Equal(1, UtilityFunc.PlaceLevel(8));
+		Play.Click(Result + "backBtn");
+		Assert.Equal("Map", EngineHost.CurrentScene);
 	}
 
 	[Fact]
@@ -324,25 +326,28 @@ public class FightTests
 		if (skill == 29) Assert.Equal(hp - 350, Role(-1).Hp);
 	}
 
-	// Companion 88 lifts the team's average avoid over 72's: the player's side starts, by stand point.
+	// At place 9, companion 88 lifts the team's average avoid over the wolves': the player's side starts,
+	// by stand point (the player's hit 73, then 88's), then the wolf left acts.
 	[Fact]
 	public void Turns_go_by_stand_point_then_to_the_other_team()
 	{
 		Save(0);
 		UtilityFunc.AddFriend(88);
 		UtilityFunc.PutRoleToTeam(88, 2);
-		Fight(new[] { 72 }, 9);
+		Fight(new[] { 9, 0, 9 }, 9);
+		RoleState[] wolves = Play.Get<Transform>("Controller/fightPlaceTrans").GetComponentsInChildren<RoleState>().Where(r => r.ids == 9).ToArray();
 		Assert.True(Next());
 		Assert.True(Play.Get<SkillPanelOC>(Field + "SkillPanel").gentleBtn.gameObject.activeSelf);
-		Assert.Equal(460, Role(72).Hp);
+		Assert.All(wolves, w => Assert.Equal(180, w.Hp));
 		Play.Click(Panel + "Skills/Btn1");
 		Assert.True(Next());
 		Assert.False(Play.Get<SkillPanelOC>(Field + "SkillPanel").gentleBtn.gameObject.activeSelf);
-		Assert.Equal(460 - 24, Role(72).Hp);
+		Assert.Equal(180 - 73, wolves[0].Hp);
+		Assert.Equal(Role(-1).originHP + Role(88).originHP, Role(-1).Hp + Role(88).Hp);
 		Play.Click(Panel + "Skills/Btn1");
 		Assert.True(Next());
-		Assert.Equal(460 - 24 - 306, Role(72).Hp);
-		Assert.True(Role(-1).Hp < Role(-1).originHP);
+		Assert.True(wolves[0].Hp <= 0);
+		Assert.True(Role(-1).Hp + Role(88).Hp < Role(-1).originHP + Role(88).originHP);
 		Assert.True(Play.Get<SkillPanelOC>(Field + "SkillPanel").gentleBtn.gameObject.activeSelf);
 	}
 
@@ -387,15 +392,17 @@ public class FightTests
 		Assert.Equal(count, UtilityFunc.GoodsAmount(51) + UtilityFunc.GoodsAmount(52));
 	}
 
-	// Place 18 drops goods 37 at 100%, only while the place's level is 0.
+	// Place 18 drops goods 37 at 100%, only while the place's level is 0; from level 2 on its foes greet
+	// the player with a line.
 	[Theory]
 	[InlineData(0, 1)]
-	[InlineData(1, 0)]
+	[InlineData(2, 0)]
 	public void A_once_only_place_drop(int cleared, int got)
 	{
 		Save(30);
 		for (int i = 0; i < cleared; i++) UtilityFunc.PlaceLevelAdd(18);
 		Fight(new[] { 21, 7, 7 }, 18);
+		Assert.Equal(cleared == 2, Play.Texts().Contains("你咋又来打我们？！"));
 		ToEnd();
 		Assert.Equal(got, UtilityFunc.GoodsAmount(37));
 		Assert.Equal(cleared + 1, UtilityFunc.PlaceLevel(18));
@@ -462,13 +469,14 @@ public class FightTests
 		Assert.Equal(place == 199 ? 1 : 0, UtilityFunc.FriendState(5));
 	}
 
+	// Place 8's fight runs back to Map, chapter 0's first stage to JiangHu.
 	[Theory]
 	[InlineData(8, -1, new[] { 7, 7, 8 }, "Map")]
 	[InlineData(-1, 0, new[] { 7 }, "JiangHu")]
 	public void The_run_button_leaves(int place, int chapter, int[] enemies, string scene)
 	{
 		Save(10);
-		Fight(enemies, place, chapter, chapter);
+		Fight(enemies, place, chapter, chapter < 0 ? -1 : 0);
 		Assert.True(Next());
 		EngineHost.Step();
 		Play.Click(Panel + "runBtn");
