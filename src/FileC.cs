@@ -30,16 +30,6 @@ public class FileC : MonoBehaviour {
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 
-		if (gameSound == null) {
-			gameSound = gameObject.AddComponent<AudioSource> ();
-		}
-		if (bgMusic == null) {
-			bgMusic = gameObject.AddComponent<AudioSource> ();
-		}
-		if (roleSaySound == null) {
-			roleSaySound = gameObject.AddComponent<AudioSource> ();
-		}
-
 		jsonBornArr = LoadJson.JsonType<Born[]> ("born.json");
 		jsonGoodsArr = LoadJson.JsonType<Goods[]> ("goods.json");
 		jsonSkillArr = LoadJson.JsonType<Skill[]> ("skill.json");

@@ -17,7 +17,7 @@ namespace UnityEngine
 		/// <summary>Exceptions the engine caught in Awake, Start, Update and coroutines, as Unity logs them.</summary>
 		public static readonly List<Exception> errors = new List<Exception> ();
 		public static string CurrentScene { get; private set; }
-		public static int frame;
+		internal static int frame;
 
 		internal static readonly List<GameObject> roots = new List<GameObject> ();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
