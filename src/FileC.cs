@@ -30,15 +30,15 @@ public class FileC : MonoBehaviour {
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 
-		jsonBornArr = LoadJson.JsonType<Born[]> ("born.json");
-		jsonGoodsArr = LoadJson.JsonType<Goods[]> ("goods.json");
-		jsonSkillArr = LoadJson.JsonType<Skill[]> ("skill.json");
-		jsonRoleArr = LoadJson.JsonType<Role[]> ("role.json");
-		jsonRelativeArr = LoadJson.JsonType<Relative[]> ("relative.json");
-		jsonPlaceArr = LoadJson.JsonType<Place[]> ("place.json");
-		jsonStoryArr = LoadJson.JsonType<Story[]> ("story.json");
-		jsonTxdyArr = LoadJson.JsonType<Txdy[]> ("txdy.json");
-		jsonCVArr = LoadJson.JsonType<CV[]> ("cv.json");
+		jsonBornArr = LoadJson.JsonType<JsonTable<Born>> ("born.json").items;
+		jsonGoodsArr = LoadJson.JsonType<JsonTable<Goods>> ("goods.json").items;
+		jsonSkillArr = LoadJson.JsonType<JsonTable<Skill>> ("skill.json").items;
+		jsonRoleArr = LoadJson.JsonType<JsonTable<Role>> ("role.json").items;
+		jsonRelativeArr = LoadJson.JsonType<JsonTable<Relative>> ("relative.json").items;
+		jsonPlaceArr = LoadJson.JsonType<JsonTable<Place>> ("place.json").items;
+		jsonStoryArr = LoadJson.JsonType<JsonTable<Story>> ("story.json").items;
+		jsonTxdyArr = LoadJson.JsonType<JsonTable<Txdy>> ("txdy.json").items;
+		jsonCVArr = LoadJson.JsonType<JsonTable<CV>> ("cv.json").items;
 
 		MakeSaveTables ();
 	}
@@ -54,4 +54,10 @@ public class FileC : MonoBehaviour {
 		dbCommand.Dispose ();
 		dbConnection.Close ();
 	}
+}
+
+/// <summary>A table file: its records under one key, as the engine's JsonUtility reads only an object.</summary>
+[System.Serializable]
+public class JsonTable<T> {
+	public T[] items;
 }

@@ -26,7 +26,7 @@ namespace DG.Tweening
 		internal static void Own(Tween t) { t.owned = true; running.Remove(t); }
 
 		// The engine's frame step calls this once a frame, after coroutines and before the frame's Destroys.
-		// A tween made during a frame starts on the next step.
+		// A tween made during a frame is advanced in that frame's step already.
 		internal static void Tick(float dt)
 		{
 			foreach (Tween t in running.ToArray()) {

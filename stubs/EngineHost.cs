@@ -90,8 +90,15 @@ namespace UnityEngine
 			CurrentScene = scene;
 			new GameObject ("View", true, null);
 			GameObject controller = new GameObject ("Controller");
-			Type sc = AppDomain.CurrentDomain.GetAssemblies ().Select (a => a.GetType (scene + "SC")).FirstOrDefault (t => t != null);
-			if (sc != null && typeof(MonoBehaviour).IsAssignableFrom (sc)) controller.AddComponent (sc);
+			Type sc = GameScript (scene + "SC");
+			if (sc != null) controller.AddComponent (sc);
+		}
+
+		/// <summary>The game's MonoBehaviour of that name, or null when there is none.</summary>
+		internal static Type GameScript (string name)
+		{
+			Type t = AppDomain.CurrentDomain.GetAssemblies ().Select (a => a.GetType (name)).FirstOrDefault (a => a != null);
+			return t != null && typeof(MonoBehaviour).IsAssignableFrom (t) ? t : null;
 		}
 
 		internal static void Resume (Coroutine co)
@@ -146,6 +153,10 @@ namespace UnityEngine
 			if (c is MonoBehaviour && !c.go.asset) Call (c, "Awake");
 		}
 
+		// References a prefab holds deeper than a direct child, by script and field: GoodsChoose's list is
+		// its scroll view's content, so that a cell's third parent is the panel, as GoodsOC takes it.
+		static readonly Dictionary<string, string> nested = new Dictionary<string, string> { { "GoodsChooseOC.content", "Viewport/content" } };
+
 		/// <summary>Fills each null public Component or GameObject field of a game component with a placeholder child named after it.</summary>
 		internal static void FillReferences (Component c)
 		{
@@ -153,7 +164,8 @@ namespace UnityEngine
 			foreach (FieldInfo f in c.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public)) {
 				bool isObject = f.FieldType == typeof(GameObject);
 				if ((!isObject && !typeof(Component).IsAssignableFrom (f.FieldType)) || f.GetValue (c) != null) continue;
-				GameObject child = new GameObject (f.Name, true, c.transform);
+				string path;
+				GameObject child = nested.TryGetValue (c.GetType ().Name + "." + f.Name, out path) ? c.transform.Find (path).gameObject : new GameObject (f.Name, true, c.transform);
 				f.SetValue (c, isObject ? (object)child : child.GetComponent (f.FieldType));
 			}
 		}

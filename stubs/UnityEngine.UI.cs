@@ -113,7 +113,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public static class SceneManager
 	{

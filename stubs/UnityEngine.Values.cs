@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
 	}
 
 	public struct Vector3
@@ -27,7 +26,6 @@ namespace UnityEngine
 	{
 		internal Vector3 eulerAngles;
 		public static Quaternion identity { get { return new Quaternion (); } }
-		public static Quaternion Euler (Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
 	}
 
 	public struct Color
@@ -44,7 +42,6 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public float width, height;
 	}
 }

@@ -26,13 +26,10 @@ namespace UnityEngine
 			return ReferenceEquals (a, b);
 		}
 		public static bool operator != (Object a, Object b) { return !(a == b); }
-		public static implicit operator bool (Object o) { return o != null; }
 		public override bool Equals (object other) { return ReferenceEquals (this, other) || (other == null && destroyed); }
 		public override int GetHashCode () { return base.GetHashCode (); }
 		public override string ToString () { return name; }
 
-		public static Object Instantiate (Object original) { return EngineHost.Clone (original, null, null); }
-		public static T Instantiate<T> (T original) where T : Object { return (T)EngineHost.Clone (original, null, null); }
 		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)EngineHost.Clone (original, parent, null); }
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
 		{
@@ -114,7 +111,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
 		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T> (); }
@@ -172,7 +168,6 @@ namespace UnityEngine
 			get { return parentT == null ? localPosition : parentT.position + localPosition; }
 			set { localPosition = parentT == null ? value : value - parentT.position; }
 		}
-		public Quaternion rotation { get { return Quaternion.Euler (localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 		public void SetParent (Transform p, bool worldPositionStays)
@@ -194,7 +189,7 @@ namespace UnityEngine
 		public void SetPositionAndRotation (Vector3 position, Quaternion rotation)
 		{
 			this.position = position;
-			this.rotation = rotation;
+			localEulerAngles = rotation.eulerAngles;
 		}
 		public void Rotate (Vector3 eulers) { localEulerAngles = localEulerAngles + eulers; }
 
@@ -217,7 +212,7 @@ namespace UnityEngine
 		public Vector2 sizeDelta = new Vector2 (100, 100);
 		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
 		public Vector2 anchorMax = new Vector2 (0.5f, 0.5f);
-		public Rect rect { get { return new Rect (-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+		public Rect rect { get { return new Rect { width = sizeDelta.x, height = sizeDelta.y }; } }
 	}
 
 	public static class RectTransformUtility
@@ -259,6 +254,9 @@ namespace UnityEngine
 					GameObject go = new GameObject (path.Substring (path.LastIndexOf ('/') + 1), true, null);
 					EngineHost.roots.Remove (go);
 					go.asset = true;
+					// The prefab holds the game's script <Name>OC; SoundRolesNames holds SoundRoleNameViewOC.
+					Type script = EngineHost.GameScript ((go.name == "SoundRolesNames" ? "SoundRoleNameView" : go.name) + "OC");
+					if (script != null) go.AddComponent (script);
 					asset = go;
 				} else {
 					asset = (Object)Activator.CreateInstance (systemTypeInstance, true);
@@ -280,7 +278,6 @@ namespace UnityEngine
 	{
 		internal static float now;
 		public static float time { get { return now; } }
-		public static float deltaTime { get { return EngineHost.FrameTime; } }
 	}
 
 	public static class Screen
@@ -289,7 +286,7 @@ namespace UnityEngine
 		public static int height { get { return 1024; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -330,6 +327,7 @@ namespace UnityEngine
 	{
 		public static T FromJson<T> (string json)
 		{
+			if (!json.TrimStart ().StartsWith ("{")) throw new ArgumentException ("JSON must represent an object type.");
 			return JsonSerializer.Deserialize<T> (json, new JsonSerializerOptions { IncludeFields = true });
 		}
 	}

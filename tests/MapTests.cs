@@ -410,9 +410,6 @@ public class MapTests
 	public void M7_OfferingsChosenWithGoodsChoose()
 	{
 		MapSC map = Start(place: 10);
-		// The chooser's list sits two levels under its root, as GoodsOC expects of the prefab.
-		GameObject chooser = Resources.Load<GameObject>("Prefabs/GoodsChoose");
-		chooser.GetComponent<GoodsChooseOC>().content = chooser.transform.Find("Scroll/List");
 		Tap("老槐树");
 		Press(map.mainBtn);
 		BtnGoodsOC offer = Play.Any<BtnGoodsOC>();
@@ -572,13 +569,28 @@ public class MapTests
 		Assert.Empty(EngineHost.errors);
 	}
 
+	// The farewell (P7 TenYears): the friend fades, the lines pass one by one over falling petals, then it closes.
 	[Fact]
-	public void M8_AnAllMapStepOpensTenYears()
+	public void M8_AnAllMapStepPlaysTenYears()
 	{
 		Start(place: 2, story: 93);
+		PlayerPrefs.SetInt("bgMusicOn", 1);
 		Tap("十里长亭");
 		Assert.Equal(93, PlayerPrefs.GetInt("playerStoryIndex"));
-		Assert.Equal("View", GameObject.Find("TenYears(Clone)").transform.parent.name);
+		TenYearsOC ten = Play.Any<TenYearsOC>();
+		Assert.Equal("View", ten.transform.parent.name);
+		Assert.Equal("Sound/love", FileC.instance.bgMusic.clip.name);
+		Play.Run(9);
+		Assert.Equal("再见了，朋友", ten.snText.text);
+		DownThingOC[] petals = ten.GetComponentsInChildren<DownThingOC>();
+		Assert.True(petals.Length > 40, petals.Length.ToString());
+		Assert.StartsWith("Images/Utility/taohua", petals[0].downImg.sprite.name);
+		Play.Run(32);
+		Assert.Equal("我们十年后再见！", ten.snText.text);
+		Assert.InRange(ten.GetComponentsInChildren<DownThingOC>().Length, 40, 100);
+		Press(ten.closeBtn);
+		Assert.Equal("Sound/bg", FileC.instance.bgMusic.clip.name);
+		Assert.Null(Play.Any<TenYearsOC>());
 		Assert.Empty(EngineHost.errors);
 	}
 

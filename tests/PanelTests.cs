@@ -161,7 +161,7 @@ public class PanelTests
 		UtilityFunc.ShowRoleDetail(28);
 		Tap(Play.Any<RoleDetailOC>().fightBtn);
 		if (wins == 3) {
-			DuGuShuaiOC du = GameObject.Find("DuGuShuai(Clone)").GetComponent<DuGuShuaiOC>();
+			DuGuShuaiOC du = Play.Any<DuGuShuaiOC>();
 			EngineHost.Step();
 			Assert.Equal("Sound/danger", FileC.instance.bgMusic.clip.name);
 			EngineHost.Run(5);
@@ -391,7 +391,7 @@ public class PanelTests
 		Assert.Equal(new[] { "Images/Btn/btn_swith_on", "Images/Btn/btn_swith_on", "Images/Btn/btn_swith_off" },
 			new[] { c.bgMusicImg, c.gameMusicImg, c.roleSoundImg }.Select(i => i.sprite.name).ToArray());
 		Tap(c.rolesBtn);
-		SoundRoleNameViewOC credits = Live("SoundRolesNames(Clone)").GetComponent<SoundRoleNameViewOC>();
+		SoundRoleNameViewOC credits = Play.Any<SoundRoleNameViewOC>();
 		EngineHost.Step();
 		SoundRoleNameOC[] rows = credits.contentRT.GetComponentsInChildren<SoundRoleNameOC>();
 		Assert.Equal(FileC.instance.jsonCVArr.Length, rows.Length);
@@ -510,29 +510,6 @@ public class PanelTests
 		inBook.InitView(28, "独孤丑", "胜", true);
 		Assert.Equal(new[] { "独孤丑", "胜", "Images/Role/role28m" }, new[] { inBook.nameText.text, inBook.snText.text, inBook.roleImg.sprite.name });
 		Assert.Equal(0.2f, inBook.roleBgImg.color.a, 3);
-		Assert.Empty(EngineHost.errors);
-	}
-
-	// P7 TenYears: the friend fades, the lines pass one by one over falling petals, then it closes.
-	[Fact]
-	public void P7_TenYears_WithPetals()
-	{
-		Play.Begin();
-		PlayerPrefs.SetInt("bgMusicOn", 1);
-		Play.Load("Main");
-		TenYearsOC ten = Open<TenYearsOC>("TenYears");
-		Assert.Equal("Sound/love", FileC.instance.bgMusic.clip.name);
-		EngineHost.Run(9);
-		Assert.Equal("再见了，朋友", ten.snText.text);
-		DownThingOC[] petals = ten.GetComponentsInChildren<DownThingOC>();
-		Assert.True(petals.Length > 40, petals.Length.ToString());
-		Assert.StartsWith("Images/Utility/taohua", petals[0].downImg.sprite.name);
-		EngineHost.Run(32);
-		Assert.Equal("我们十年后再见！", ten.snText.text);
-		Assert.InRange(ten.GetComponentsInChildren<DownThingOC>().Length, 40, 100);
-		Tap(ten.closeBtn);
-		Assert.Equal("Sound/bg", FileC.instance.bgMusic.clip.name);
-		Assert.Null(Live("TenYears(Clone)"));
 		Assert.Empty(EngineHost.errors);
 	}
 
