@@ -6,7 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class Born
 {
-    public int ids;
     public int hp;
     public int mp;
     public int attack;

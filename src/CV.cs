@@ -6,7 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class CV
 {
-    public int ids;
     public string name;
     public string cv;
 }

@@ -7,7 +7,6 @@ using UnityEngine;
 [System.Serializable]
 public class Relative
 {
-    public int ids;
     public string man;
     public string woman;
     public string manSex;

@@ -6,7 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class Team
 {
-    public int ids;
     public TeamWorkType workType;
     public int basic;
     public int add;

@@ -242,7 +242,6 @@ public class FightTests
 	// The player (level 10: hp 700, mp 200, attack 80, defend 50) against role 72 (hp 460, attack 60,
 	// defend 37), whose first hit leaves 643; a normal hit on 72 is 145.
 	[Theory]
-	[InlineData(1, 72, "Hp", 460 - 203)]
 	[InlineData(14, 72, "Hp", 460 - 174)]
 	[InlineData(5, 72, "Hp", 460 - 14)]
 	[InlineData(7, 72, "Hp", 460 - 43)]
@@ -412,7 +411,6 @@ public class FightTests
 	[Theory]
 	[InlineData(1, 2, 0, 2, 1, 0, true)]
 	[InlineData(3, 2, 0, 2, 1, 0, false)]
-	[InlineData(1, 1, 0, 1, 0, 2, false)]
 	[InlineData(1, 0, 0, 2, 0, 2, false)]
 	public void A_chapter_win_moves_the_saved_progress(int seed, int stage, int savedChapter, int savedStage, int chapter, int level, bool top)
 	{

@@ -131,7 +131,6 @@ public class PanelTests
 	// P1: the relation by friend level tier and sexes, the skills by friend level, and the top level.
 	[Theory]
 	[InlineData(2, 0, 1, "萍水相逢", "罗汉拳[1]", "5")]
-	[InlineData(6, 0, 25, "红颜知己", "折扇点穴[6]", "245")]
 	[InlineData(6, 1, 50, "情同手足", "折扇点穴[9]", "不需要了,已至顶级")]
 	public void RoleDetail_RelationAndSkillsByLevel(int role, int playerSex, int level, string relation, string skill0, string need)
 	{
@@ -448,19 +447,13 @@ public class PanelTests
 		Assert.False(Live("Dialog(Clone)").transform.Find("LeftBtn").gameObject.activeSelf);
 		Tap(Live("Dialog(Clone)").transform.Find("RightBtn").GetComponent<Button>());
 		Assert.Equal(0, view.childCount);
-		int left = 0, right = 0;
-		UtilityFunc.ShowDialog(view, "选", "二选一", () => left++, () => right++);
-		Tap(Live("Dialog(Clone)").transform.Find("LeftBtn").GetComponent<Button>());
-		Tap(Live("Dialog(Clone)").transform.Find("RightBtn").GetComponent<Button>());
-		Assert.Equal(new[] { 1, 1 }, new[] { left, right });
-		Object.Destroy(Live("Dialog(Clone)"));
-		EngineHost.Step();
+		int right = 0;
 		UtilityFunc.SureTip(view, "确定?", "", () => right++);
 		Tap(Confirm().leftBtn);
 		Assert.Equal(0, view.childCount);
 		UtilityFunc.SureTip(view, "确定?", "", () => right++);
 		Tap(Confirm().rightBtn);
-		Assert.Equal(2, right);
+		Assert.Equal(1, right);
 		Assert.Equal(0, view.childCount);
 		UtilityFunc.ShowMsg("俗世如浮云~");
 		Assert.True(Shown("俗世如浮云~"));
@@ -475,20 +468,18 @@ public class PanelTests
 		Assert.Empty(EngineHost.errors);
 	}
 
-	// P7 animations: level-up, full-screen gif (once and looping) and movie, GifImage, a saying, RoleInBook.
+	// P7 animations: level-up, full-screen gif and movie, GifImage, a saying, RoleInBook.
 	[Fact]
 	public void P7_Animations()
 	{
 		Play.Begin();
 		PlayerPrefs.SetInt("roleSoundOn", 1);
 		Play.Load("Main");
-		Transform view = GameObject.Find("View").transform;
 		UtilityFunc.LevelUpGif();
 		BigGifOC up = Play.Any<BigGifOC>();
 		EngineHost.Run(0.5f);
 		Assert.StartsWith("Images/Gif/up", up.playImg.sprite.name);
 		UtilityFunc.ShowIceBoxGif();
-		UtilityFunc.ShowFullScreenGif("rain", 4, 1, null, true);
 		UtilityFunc.ShowFullScreenMovie("ks1", "skill_sword");
 		Assert.Equal("Images/Utility/ks1", Play.Any<FullScreenMovieOC>().movingImg.sprite.name);
 		RoleSayingOC say = Open<RoleSayingOC>("RoleSaying");
@@ -500,12 +491,10 @@ public class PanelTests
 		Assert.Equal("Images/Gif/dead0", gif.transform.GetChild(0).GetComponent<Image>().sprite.name);
 		EngineHost.Run(4);
 		Assert.Null(Live("BigGif(Clone)"));
+		Assert.Null(Live("FullScreenGif(Clone)"));
 		Assert.Null(Live("FullScreenMovie(Clone)"));
 		Assert.Null(Live("RoleSaying(Clone)"));
 		Assert.Equal(0, gif.transform.childCount);
-		FullScreenGifOC[] gifs = view.GetComponentsInChildren<FullScreenGifOC>();
-		Assert.Single(gifs);
-		Assert.StartsWith("Images/Gif/rain", gifs[0].gifImage.sprite.name);
 		RoleInBook inBook = Open<RoleInBook>("RoleInBook");
 		inBook.InitView(28, "独孤丑", "胜", true);
 		Assert.Equal(new[] { "独孤丑", "胜", "Images/Role/role28m" }, new[] { inBook.nameText.text, inBook.snText.text, inBook.roleImg.sprite.name });

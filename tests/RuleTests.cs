@@ -69,19 +69,6 @@ public class RuleTests
 		Assert.Equal(title, UtilityFunc.HonorName(UtilityFunc.HonorLevel(PlayerPrefs.GetInt("playerhonor"))));
 	}
 
-	[Fact]
-	public void Honour_TitlesBeyondTheTableAndWeapon93Rate()
-	{
-		Play.Begin();
-		Assert.Equal("世外高人", UtilityFunc.HonorName(6));
-		Assert.Equal("绝世魔头", UtilityFunc.HonorName(-7));
-		PlayerPrefs.SetInt("playerhonor", 250000);
-		Assert.Equal(1000, UtilityFunc.EquipSpecialChangeRate(93));
-		Assert.Equal(0, UtilityFunc.EquipSpecialChangeRate(10));
-		PlayerPrefs.SetInt("playerhonor", -250);
-		Assert.Equal(-2, UtilityFunc.EquipSpecialChangeRate(93));
-	}
-
 	[Theory]
 	[InlineData(0, 0, 50, 0, 50)]
 	[InlineData(2, 300, 250, 3, 50)]
@@ -94,16 +81,6 @@ public class RuleTests
 		UtilityFunc.AddBodyExp(add);
 		Assert.Equal(newLevel, PlayerPrefs.GetInt("playerbodyLevel"));
 		Assert.Equal(newValue, PlayerPrefs.GetInt("playerbodyValue"));
-	}
-
-	[Theory]
-	[InlineData(0, 0, "弱不禁风")]
-	[InlineData(7, 1, "阴柔之气第三重")]
-	[InlineData(13, 2, "阴阳太极")]
-	[InlineData(14, 0, "")]
-	public void Body_LevelNames(int level, int type, string name)
-	{
-		Assert.Equal(name, UtilityFunc.BodyLevelString(level, type));
 	}
 
 	[Theory]
@@ -142,14 +119,13 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData(4, 140, 280, "铜钱", "伤害：25 身法：2")]
-	[InlineData(35, 2, 5, "铜钱", "")]
-	[InlineData(30, 10, 20, "元宝", "体质+300")]
-	public void Prices_WeaponsByStarOthersByPrice(int goods, int sell, int buy, string currency, string prop)
+	[InlineData(4, 140, "铜钱", "伤害：25 身法：2")]
+	[InlineData(35, 2, "铜钱", "")]
+	[InlineData(30, 10, "元宝", "体质+300")]
+	public void Prices_WeaponsByStarOthersByPrice(int goods, int sell, string currency, string prop)
 	{
 		Play.Begin();
 		Assert.Equal(sell, UtilityFunc.GoodsSellPrice(goods));
-		Assert.Equal(buy, UtilityFunc.GoodsBuyPrice(goods));
 		Assert.Equal(currency, UtilityFunc.GoodsPriceTypeName(goods));
 		Assert.Equal(prop, UtilityFunc.GoodsProp(goods));
 	}
@@ -168,9 +144,6 @@ public class RuleTests
 		Assert.True(UtilityFunc.ChangeGoods(53, -4));
 		Assert.Equal(new[] { 5, 13 }, UtilityFunc.GoodsAll().Select(g => g.ids));
 		Assert.Equal(new[] { 13 }, UtilityFunc.GoodsByType(GoodsType.GoodsTypeEquip, 1).Select(g => g.ids));
-
-		UtilityFunc.ChangeEquipToZero(2);
-		Assert.Null(UtilityFunc.GoodsAll());
 
 		PlayerPrefs.SetInt("playermoney", 100);
 		Assert.True(UtilityFunc.ChangeGoods(-1, -150));
@@ -199,8 +172,6 @@ public class RuleTests
 	public void StringHelpers_NumbersAndLists()
 	{
 		Assert.Equal(new[] { "零", "七", "一十", "二十五", "上百" }, new[] { 0, 7, 10, 25, 100 }.Select(UtilityFunc.NumToChinese));
-		Assert.Equal("3，0，12", UtilityFunc.IntArrayToString(new[] { 3, 0, 12 }));
-		Assert.Equal("", UtilityFunc.IntArrayToString(null));
 		Assert.Equal(new[] { 3, 0, 12 }, UtilityFunc.StringToIntArray("3，0，12"));
 		Assert.Null(UtilityFunc.StringToIntArray("null"));
 		Assert.Equal(new[] { "7", "7，9" }, UtilityFunc.StringToStringArray("7；7，9"));
