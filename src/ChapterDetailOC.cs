@@ -124,6 +124,7 @@ public class ChapterDetailOC : MonoBehaviour
         startIndex++;
         if (isLevelUp)
         {
+            UtilityFunc.FightDataRefresh();
             UtilityFunc.LevelUpGif();
         }
         yield return new WaitForSeconds(insistTime);

@@ -738,7 +738,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         UtilityC.instance.enemyTeam = UtilityFunc.EnemyTeamSort(enemyIDStr);
 
         UtilityFunc.DeleteAllChildren(fightPlaceTrans);
-        UtilityFunc.ShowTipText("第" + (enemyTeamGrade) + "关");
+        UtilityFunc.ShowTipText("第" + (enemyTeamGrade + 1) + "关");
 
         // The old RoleState objects were destroyed with their parents, so fresh lists are needed
         // before InitRoles adds to them.
@@ -1267,8 +1267,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
     /// <summary>
     /// Applies the skill effect, charges MP for non-enemy roles, and then runs the passive HP
-    /// effects, the sound, the animation and the end-of-turn check. The fightType values not listed
-    /// here do nothing beyond those shared steps.
+    /// effects, the sound, the animation and the end-of-turn check.
     /// </summary>
     void SkillWork(int skillID, List<RoleState> beSkilledRoles)    //技能实施函数
     {
@@ -1281,6 +1280,9 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
                 break;
             case SkillFightType.SkillFTAddHP:
                 SkillAddHP(skillID, beSkilledRoles);
+                break;
+            case SkillFightType.SkillAddMp:
+                SkillAddMp(skillID, beSkilledRoles);
                 break;
             case SkillFightType.SkillFTAttack:
                 SkillAttack(skillID, beSkilledRoles);
@@ -1654,6 +1656,20 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             int HP = (int)(skilledRole.originHP * SkillExtraAddPercent(skillID)* (skillCur.baseNum + skillCur.addNum * (skillLevel - 1)) / 100f);
             skilledRole.Hp += HP;
             ShowRoleTip("治疗 +" + HP, Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
+        }
+    }
+
+    void SkillAddMp(int skillID, List<RoleState> skilledRoles)            //回复内力技能
+    {
+        for (int a = 0; a < skilledRoles.Count; a++)
+        {
+            RoleState skilledRole = skilledRoles[a];
+            Skill skillCur = FileC.instance.jsonSkillArr[skillID];
+            int skillLevel = SkillLevel(skillID);
+
+            int MP = skillCur.baseNum + skillCur.addNum * (skillLevel - 1);
+            skilledRole.Mp += MP;
+            ShowRoleTip("内力 +" + MP, Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
         }
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// A role's reply with the prize it gives. The prize is given as the view is shown.
@@ -31,6 +32,9 @@ public class PrizeGetOC : MonoBehaviour {
 
 		closeBtn.onClick.AddListener (() => {
 			Destroy (gameObject);
+			if (FindObjectOfType<FightingSC> () != null) {
+				SceneManager.LoadScene ("Map", LoadSceneMode.Single);
+			}
 		});
 	}
 }

@@ -136,6 +136,9 @@ public class RoleDetailOC : MonoBehaviour {
         skillBtn0.gameObject.SetActive(true);
         skillBtn1.gameObject.SetActive(true);
         skillBtn2.gameObject.SetActive(true);
+        skillBtn0.onClick.RemoveAllListeners();
+        skillBtn1.onClick.RemoveAllListeners();
+        skillBtn2.onClick.RemoveAllListeners();
         int roleIDs=role.ids;
         
         int[] skillArr=UtilityFunc.StringToIntArray(role.skillList);
@@ -289,9 +292,10 @@ public class RoleDetailOC : MonoBehaviour {
             SkillData(FileC.instance.jsonRoleArr[ids]); //升级技能列表
             propText.text=UtilityFunc.RoleProp(ids, level);//更新属性
             levelText.text=level.ToString();
-            // Throws if no Controller object with a FriendsSC is present in the scene.
             FriendsSC FriCon =GameObject.Find("Controller").GetComponent<FriendsSC>();
-            FriCon.ShowUtilityData();
+            if(FriCon!=null){//只在伙伴界面刷新
+                FriCon.ShowUtilityData();
+            }
             UtilityFunc.LevelUpGif();
         }else{
             UtilityFunc.ShowTip("无法升级", goodsName+"不足",GameObject.Find("View").transform);

@@ -190,7 +190,7 @@ public class FightTests
 		ToEnd();
 		Play.Click(Result + "nextBtn");
 
-		Assert.Contains("第1关", Play.Texts());
+		Assert.Contains("第2关", Play.Texts());
 		Assert.Equal(180, Role(9).Hp);
 		ToEnd();
 		Assert.Equal(2, PlayerPrefs.GetInt("playerTxdyChapterLevel"));
@@ -251,8 +251,8 @@ public class FightTests
 	[InlineData(15, -1, "Hp", 643 + 70)]
 	[InlineData(4, -1, "defend", 60)]
 	[InlineData(10, -1, "attack", 88)]
-	[InlineData(8, -1, "Shield", 1)]
-	[InlineData(9, -1, "Mp", 200 - 15)]
+	[InlineData(8, -1, "Shield", 2)]
+	[InlineData(9, -1, "Mp", 200 + 30 - 15)]
 	public void Each_fight_type_does_its_effect(int skill, int target, string member, int value)
 	{
 		Save(10);
@@ -284,12 +284,12 @@ public class FightTests
 		Assert.Equal(110 - 85, Role(-1).Mp);
 	}
 
-	// Sleep skips 72's next action; poison hurts it again on its action; a shield of 2 takes its hit to 0.
+	// Sleep skips 72's next action; poison hurts it again on its action; a shield (2 at level 1) takes its hit to 0.
 	// Each has run out by the player's next turn.
 	[Theory]
 	[InlineData(7, 1, 460 - 43, 0)]
 	[InlineData(5, 1, 460 - 14 - 14, 57)]
-	[InlineData(8, 2, 460, 0)]
+	[InlineData(8, 1, 460, 0)]
 	public void Sleep_poison_and_shield_count_down(int skill, int level, int enemyHp, int playerLoss)
 	{
 		Save(10);
@@ -450,7 +450,7 @@ public class FightTests
 		Assert.Equal("Map", EngineHost.CurrentScene);
 	}
 
-	// Places 161 and 199 play their scenes and give their prizes instead of the result panel.
+	// Places 161 and 199 play their scenes and give their prizes instead of the result panel; closing goes to Map.
 	[Theory]
 	[InlineData(161, new[] { 76, 76 }, "冰封老人", 93, 1)]
 	[InlineData(199, new[] { 87, 75, 75 }, "傅小希", 52, 10)]
@@ -465,6 +465,8 @@ public class FightTests
 		Assert.Equal(num, UtilityFunc.GoodsAmount(goods));
 		Assert.Equal(1, UtilityFunc.PlaceLevel(place));
 		Assert.Equal(place == 199 ? 1 : 0, UtilityFunc.FriendState(5));
+		Play.Click("View/PrizeGet(Clone)/closeBtn");
+		Assert.Equal("Map", EngineHost.CurrentScene);
 	}
 
 	// Place 8's fight runs back to Map, chapter 0's first stage to JiangHu.

@@ -160,7 +160,7 @@ public class MapTests
 		Press(map.mainBtn);
 		Assert.Equal("镇东街", map.titleText.text);
 		Assert.Equal(11, PlayerPrefs.GetInt("playerpreplace"));
-		Assert.Equal(new[] { "店小二", "张铁匠", "李大娘", "老王" }, Cells());
+		Assert.Equal(new[] { "店小二", "张铁匠", "李大娘", "老王", "小白" }, Cells());
 		Press(map.upBtn);
 		Press(map.upBtn);
 		Transform top = map.View.Cast<Transform>().Single(t => t.name == "TopMap(Clone)");

@@ -95,18 +95,19 @@ public class PanelTests
 		Assert.Equal("雪儿", Play.Any<RoleDetailOC>().nameText.text);
 	}
 
-	// P1: raising a companion with wine (male) or flowers (female); love only across sexes; refused when short.
+	// P1: raising a companion with wine (male) or flowers (female), on the companions screen or the Map;
+	// love only across sexes; refused when short.
 	[Theory]
-	[InlineData(2, 1, 52, 5)]
-	[InlineData(6, 1, 51, 0)]
-	public void P1_RoleDetail_RaisesFriendLevel(int role, int playerSex, int gift, int love)
+	[InlineData(2, 1, 52, 5, "Friends")]
+	[InlineData(6, 1, 51, 0, "Map")]
+	public void P1_RoleDetail_RaisesFriendLevel(int role, int playerSex, int gift, int love, string scene)
 	{
 		Play.Begin();
 		PlayerPrefs.SetInt("playersex", playerSex);
 		PlayerPrefs.SetInt("playerteampoint", 1);
 		UtilityFunc.AddFriend(role);
 		UtilityFunc.ChangeGoods(gift, 5);
-		Play.Load("Friends");
+		Play.Load(scene);
 		UtilityFunc.ShowRoleDetail(role);
 		RoleDetailOC d = Play.Any<RoleDetailOC>();
 		Assert.Equal(new[] { "1", "5", "5", "升级" }, new[] { d.levelText.text, d.needNumText.text, d.haveNumText.text, d.doingBtnText.text });
@@ -122,7 +123,7 @@ public class PanelTests
 		Assert.Equal(2, UtilityFunc.FriendLevel(role));
 		// A companion's skill opens its detail without the upgrade.
 		Tap(d.skillBtn0);
-		SkillDetailOC s = Play.Any<SkillDetailOC>();
+		SkillDetailOC s = Assert.Single(GameObject.Find("View").GetComponentsInChildren<SkillDetailOC>());
 		Assert.False(s.upBtn.gameObject.activeSelf);
 		Assert.Equal("", s.upNeedText.text);
 		Assert.Empty(EngineHost.errors);

@@ -260,6 +260,7 @@ public class ScreenTests
 	public void J3_SweepAClearedChapter()
 	{
 		Detail(Chapters()[0]);
+		PlayerPrefs.SetInt("playerexp", UtilityFunc.UpLevelNeedExp(20));
 		Play.Click("View/ChapterDetail(Clone)/sd1");
 		Assert.Equal(500, PlayerPrefs.GetInt("playermoney"));
 		string[] rounds = new string[0];
@@ -269,7 +270,9 @@ public class ScreenTests
 		}
 		Assert.Equal(10, rounds.Length);
 		Assert.Contains("扫荡完成！", Play.Texts());
-		Assert.Equal(198, PlayerPrefs.GetInt("playerexp"));
+		// The first round (roles 7 and 9: 18) levels up: the stats are those of level 21.
+		Assert.Equal(198 - 18, PlayerPrefs.GetInt("playerexp"));
+		Assert.Equal(300 + 21 * 40, PlayerPrefs.GetInt("playerhp"));
 		Assert.Equal(50, PlayerPrefs.GetInt("playerWXD"));
 		Assert.Equal(10, UtilityFunc.GoodsByType(GoodsType.GoodsTypeEquip).Sum(g => g.num));
 		int extras = rounds.Select(r => r.Split("+").Last()).Where(n => n.Length == 1).Sum(int.Parse);
