@@ -24,7 +24,6 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		internal Vector3 eulerAngles;
 		public static Quaternion identity { get { return new Quaternion (); } }
 	}
 

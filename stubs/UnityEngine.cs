@@ -189,7 +189,7 @@ namespace UnityEngine
 		public void SetPositionAndRotation (Vector3 position, Quaternion rotation)
 		{
 			this.position = position;
-			localEulerAngles = rotation.eulerAngles;
+			localEulerAngles = new Vector3 (); // identity is the only rotation there is
 		}
 		public void Rotate (Vector3 eulers) { localEulerAngles = localEulerAngles + eulers; }
 
