@@ -1232,7 +1232,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
     /// <summary>
     /// Dims the screen and places a choice button over each living player-side role. The chosen
-    /// role becomes the only target, and the overlay with all its buttons is removed.
+    /// role becomes the only target, the outlines go off, and the overlay with all its buttons is removed.
     /// </summary>
     void ChooseFriendToUseSkill(int skillID)      //选择战斗人物
     {
@@ -1256,6 +1256,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
                 RoleChooseOC roleChooseOC = roleBtnTrans.GetComponent<RoleChooseOC>();
                 roleChooseOC.btn.onClick.AddListener(delegate
                 {
+                    playersList.ForEach(role => role.chooseOutline.gameObject.SetActive(false));
                     SkillWork(skillID, roles);
                     Destroy(bgTrans.gameObject);
                 });

@@ -285,7 +285,7 @@ public class FightTests
 	}
 
 	// Sleep skips 72's next action; poison hurts it again on its action; a shield (2 at level 1) takes its hit to 0.
-	// Each has run out by the player's next turn.
+	// Each has run out by the player's next turn; the ally choice's outline is off once chosen and lit at the next choice.
 	[Theory]
 	[InlineData(7, 1, 460 - 43, 0)]
 	[InlineData(5, 1, 460 - 14 - 14, 57)]
@@ -297,11 +297,14 @@ public class FightTests
 		Fight(new[] { 72 }, -2);
 		Assert.True(Next());
 		Cast(skill);
+		Assert.False(Role(-1).chooseOutline.gameObject.activeSelf);
 		Assert.True(Next());
 		Assert.Equal(enemyHp, Role(72).Hp);
 		Assert.Equal(643 - playerLoss, Role(-1).Hp);
 		Assert.Empty(States(72));
 		Assert.Empty(States(-1));
+		Play.Click(Panel + "Skills/" + skill);
+		Assert.Equal(skill == 8, Role(-1).chooseOutline.gameObject.activeSelf);
 	}
 
 	// 29 costs the caster half its hp and takes half the target's; 33 burns role 79's whole hp with a

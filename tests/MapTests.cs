@@ -168,6 +168,9 @@ public class MapTests
 		Assert.Equal("中原", map.titleText.text);
 		Assert.Equal(2, PlayerPrefs.GetInt("playerpreplace"));
 		Assert.DoesNotContain(map.View.Cast<Transform>(), t => t.name == "TopMap(Clone)");
+		Tap("武林大会");
+		Press(map.mainBtn);
+		Assert.Contains("傅灵儿", Cells());
 		Assert.Empty(EngineHost.errors);
 	}
 
