@@ -135,6 +135,10 @@ public class BagOC : MonoBehaviour
         {
             UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
         }
+        // The content goes back to the 440 visible height; AddGoods grows it again for a long list.
+        RectTransform content = base.gameObject.transform.Find(this.contentPath).GetComponent<RectTransform>();
+        content.anchoredPosition = new Vector2(0f, 0f);
+        content.sizeDelta = new Vector2(content.rect.width, this.bagContentH);
         List<DbGoods> list = null;
         // Type codes: -1 is all, 0 equipment, 1 books, 2 utility. Any other value leaves the list
         // null, so AddGoods adds nothing.

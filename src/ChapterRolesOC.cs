@@ -21,15 +21,16 @@ public class ChapterRolesOC : MonoBehaviour, IPointerClickHandler
         portraitImg.sprite = Resources.Load("Images/Role/role" + roles[0] + "m", typeof(Sprite)) as Sprite;
         int playTxdy = PlayerPrefs.GetInt("playerTxdyChapter");
         int playTxdyLevel = PlayerPrefs.GetInt("playerTxdyChapterLevel");
-        // Only the current chapter and later ones are gated. In those, the saved stage is
-        // highlighted and higher stages are locked; cleared chapters allow every stage.
+        // Only the current chapter and later ones are gated. In the current one, the saved stage is
+        // highlighted and higher stages are locked; later chapters lock every stage, and cleared
+        // chapters allow every stage.
         if (chapterIds >= playTxdy)
         {
-            if (level == playTxdyLevel)
+            if (level == playTxdyLevel && chapterIds == playTxdy)
             {
                 bgImg.sprite = Resources.Load("Images/Bg/num_bg2", typeof(Sprite)) as Sprite;
             }
-            else if(level > playTxdyLevel)
+            else if(level > playTxdyLevel || chapterIds > playTxdy)
             {
                 canFight = false;
                 bgImg.sprite = Resources.Load("Images/Bg/num_bg3", typeof(Sprite)) as Sprite;

@@ -168,8 +168,8 @@ public class FRoleOC : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHand
 	}
 
 	/// <summary>
-	/// Runs when a long press is released without dragging; it undoes the reparenting and hides the
-	/// drop targets again.
+	/// Runs when a long press is released without dragging; it undoes the picked-up look, the
+	/// reparenting and the sibling order, and hides the drop targets again.
 	/// </summary>
 	private void CancelLongPressWork() {
 		Debug.Log("cancel long");
@@ -181,6 +181,9 @@ public class FRoleOC : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHand
 		if (inTeamPoint == 0)
 			gameObject.transform.SetParent (GameObject.Find(friendsRectPath).transform);
 
+		bgImg.gameObject.SetActive (true);
+		ChooseImg.gameObject.SetActive (false);
+		transform.SetSiblingIndex (0);
 		ChangeHitRectState (false);
 	}
 

@@ -1124,8 +1124,8 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
         float N1 = 20.0f;                 //经验值
         float m = 2.0f;                   //经验值
-        // Divides by the defender's defend, so a defend of 0 gives a float infinity here.
-        float N2 = (float)N1 * attackerAttack / defenderDefend;                  //这个部分是说，穿越防御力差距所发生的战斗伤害
+        // Divides by the defender's defend, a defend of 0 counting as 1.
+        float N2 = (float)N1 * attackerAttack / (defenderDefend > 0 ? defenderDefend : 1);                  //这个部分是说，穿越防御力差距所发生的战斗伤害
         float N3 = 0.0f;
         if (attackerAttack > defenderDefend)
         {
@@ -1213,7 +1213,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
             SkillWork(skillID, skilledRoles);
         }
-        else if (curSkill.toFriend)       //单体目标为我方
+        else if (curSkill.toFriend && attackRole.type != RoleType.RoleTyeEnemy)       //单体目标为我方
         {
             // Waits for the player to tap an ally. SkillWork runs from that tap, so the turn only
             // continues after the choice is made.
@@ -1221,7 +1221,8 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         }
         else
         {
-            skilledRoles.Add(defendRole);
+            // An enemy's single-target skill for its own side works on the caster itself.
+            skilledRoles.Add(curSkill.toFriend ? attackRole : defendRole);
             SkillWork(skillID, skilledRoles);
         }
 
@@ -1560,9 +1561,10 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             Skill skillCur = FileC.instance.jsonSkillArr[skillID];
             int skillLevel = SkillLevel(skillID);
 
-            // This is the share of defend that is kept, not the share removed. Example: baseNum
-            // 30, addNum 5 and level 3 give 80, so a defend of 50 becomes 40. The tip shows 80%.
-            float defend = (100 - skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
+            // This is the share of defend that is kept, not the share removed; level and bonus
+            // remove more. Example: baseNum 20, addNum 5 and level 3 give 70, so a defend of 50
+            // becomes 35. The tip shows 70%.
+            float defend = 100 - (skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
             // The value is multiplied into the current defend, so repeated casts stack.
             skilledRole.defend = (int)(defend / 100 * skilledRole.defend);
             ShowRoleTip("减防" + (int)defend + "%", Color.red, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
@@ -1580,7 +1582,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
             // As with defend, this is the share kept. Example: 80 means an attack of 100 becomes
             // 80.
-            float attack = (100 - skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
+            float attack = 100 - (skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
             skilledRole.attack = (int)(attack / 100 * skilledRole.attack);
             ShowRoleTip("减攻" + (int)attack + "%", Color.red, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
             skilledRole.AddState(AddStateType.AddStateTypeReduceAttack, 1);
@@ -1640,7 +1642,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             float attack = (100 + skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
             skilledRole.attack = (int)(attack / 100 * skilledRole.attack);
             ShowRoleTip("加攻" + (int)attack + "%", Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
-            skilledRole.AddState(AddStateType.AddStateTypeAddDefend, 1);
+            skilledRole.AddState(AddStateType.AddStateTypeAddAttack, 1);
         }
     }
 

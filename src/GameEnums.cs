@@ -150,6 +150,7 @@ public enum AddStateType
     AddStateTypeReduceDefend = 4,
     AddStateTypeReduceAttack = 5,
     AddStateTypeSpecial1 = 6,
+    AddStateTypeAddAttack = 7,
 }
 
 public enum TeamWorkType

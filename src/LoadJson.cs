@@ -4,7 +4,7 @@ public class LoadJson
 {
     /// <summary>
     /// Reads a file under StreamingAssets/JsonFile and parses it; returns the default value for an
-    /// empty file. The reader is never closed.
+    /// empty file. The reader is closed once read.
     /// </summary>
     public static T JsonType<T>(string jsonFile)
     {
@@ -18,6 +18,7 @@ public class LoadJson
             return default(T);
         }
         string json = stream_reader.ReadToEnd();
+        stream_reader.Close();
         if (json.Length > 0)
         {
             return JsonUtility.FromJson<T>(json);

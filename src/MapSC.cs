@@ -28,9 +28,16 @@ public partial class MapSC : MonoBehaviour
         UtilityDoing();
         MenuBtnWork();
         // The last visited place survives scene changes through PlayerPrefs. A fresh save reads 0,
-        // so place 0 must exist.
+        // so place 0 must exist. An NPC map's cells are roles, so it is shown as one.
         int placeID = PlayerPrefs.GetInt("playerpreplace");
-        ShowMap(placeID);
+        if (FileC.instance.jsonPlaceArr[placeID].type == PlaceType.PlaceTypeNPCMap)
+        {
+            PlaceNPCMap(placeID);
+        }
+        else
+        {
+            ShowMap(placeID);
+        }
         StartAddThings();
     }
     private void MenuBtnWork()

@@ -869,7 +869,7 @@ public class UtilityFunc : MonoBehaviour
 	/// <summary>
 	/// 增加体格经验，满足条件时体格升一级
 	/// </summary>
-	/// <returns><c>true</c>, if body exp was added, <c>false</c> otherwise.</returns>
+	/// <returns><c>true</c>, if the body level went up, <c>false</c> otherwise.</returns>
 	/// <param name="addExp">Add exp.</param>
 	public static bool AddBodyExp (int addExp)
 	{
@@ -885,8 +885,9 @@ public class UtilityFunc : MonoBehaviour
 		// can never gain two body levels. For example, at level 0 with 0 stored and 500 added: 100
 		// is used, 400 is left over, BodyUpExp(1) is 300, so the stored value becomes 299.
 		if (addExp >= needExp) {
+			upLevel = true;
 			PlayerPrefs.SetInt ("playerbodyLevel", bodyLevel + 1);
-			if (addExp - needExp > BodyUpExp (bodyLevel + 1)) {
+			if (addExp - needExp >= BodyUpExp (bodyLevel + 1)) {
 				newValue = BodyUpExp (bodyLevel + 1) - 1;
 			} else {
 				newValue = addExp - needExp;

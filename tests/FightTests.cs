@@ -246,6 +246,7 @@ public class FightTests
 	[InlineData(5, 72, "Hp", 460 - 14)]
 	[InlineData(7, 72, "Hp", 460 - 43)]
 	[InlineData(6, 72, "defend", 29)]
+	[InlineData(6, 72, "defend", 27, 3)]
 	[InlineData(11, 72, "attack", 48)]
 	[InlineData(3, -1, "Hp", 643 + 140)]
 	[InlineData(15, -1, "Hp", 643 + 70)]
@@ -253,10 +254,10 @@ public class FightTests
 	[InlineData(10, -1, "attack", 88)]
 	[InlineData(8, -1, "Shield", 2)]
 	[InlineData(9, -1, "Mp", 200 + 30 - 15)]
-	public void Each_fight_type_does_its_effect(int skill, int target, string member, int value)
+	public void Each_fight_type_does_its_effect(int skill, int target, string member, int value, int level = 1)
 	{
 		Save(10);
-		Learn(skill);
+		Learn(skill, level);
 		Fight(new[] { 72 }, -2);
 		Assert.True(Next());
 		Assert.Equal(643, Role(-1).Hp);
@@ -264,6 +265,19 @@ public class FightTests
 		Assert.Equal(value, Value(target, member));
 		Assert.Equal(target == -1 ? "Images/Gif/mskill0" : "Images/Gif/nskill0", Play.Get<Image>(Field + "GifImage(Clone)").sprite.name);
 		Assert.Empty(EngineHost.errors);
+	}
+
+	// Role 72 given 铁布衫 (level 2 for its level 9: defend 125%) casts it on itself, with no tap asked.
+	[Fact]
+	public void An_enemy_skill_for_its_own_side_works_on_the_caster()
+	{
+		Save(10, 2);
+		FileC.instance.jsonRoleArr[72].skillList = "4";
+		Fight(new[] { 72 }, -2);
+		Assert.True(Next());
+		Assert.Equal(new[] { "AddStateTypeAddDefend" }, States(72));
+		Assert.Equal(37 * 125 / 100, Role(72).defend);
+		Assert.Equal(700, Role(-1).Hp);
 	}
 
 	[Fact]

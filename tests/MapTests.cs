@@ -171,6 +171,14 @@ public class MapTests
 		Tap("武林大会");
 		Press(map.mainBtn);
 		Assert.Contains("傅灵儿", Cells());
+		// Back from another screen, the NPC map still shows its roles, whatever the place of the
+		// same id (88, hidden here) would do.
+		FileC.instance.jsonPlaceArr[88].hide = 1;
+		FileC.instance.jsonPlaceArr[88].need = (int)PlaceNeedType.placeNeedTypeStory;
+		FileC.instance.jsonPlaceArr[88].needNum = 999;
+		Play.Load("Info");
+		Play.Load("Map");
+		Assert.Contains("傅灵儿", Cells());
 		Assert.Empty(EngineHost.errors);
 	}
 

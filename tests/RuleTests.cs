@@ -78,7 +78,7 @@ public class RuleTests
 		Play.Begin();
 		PlayerPrefs.SetInt("playerbodyLevel", level);
 		PlayerPrefs.SetInt("playerbodyValue", value);
-		UtilityFunc.AddBodyExp(add);
+		Assert.Equal(newLevel > level, UtilityFunc.AddBodyExp(add));
 		Assert.Equal(newLevel, PlayerPrefs.GetInt("playerbodyLevel"));
 		Assert.Equal(newValue, PlayerPrefs.GetInt("playerbodyValue"));
 	}

@@ -190,6 +190,15 @@ public class ScreenTests
 		Play.Run(0.6f);
 		Assert.Equal(restAt.ToString(), Card(17).transform.position.ToString());
 		Assert.Equal(new[] { 1, 0, 0 }, TeamPoints());
+
+		// A long press released without a drag puts the card back as it was, first in its list.
+		FRoleOC card = Card(6);
+		card.OnPointerDown(new PointerEventData());
+		Play.Run(0.7f);
+		card.OnPointerUp(new PointerEventData());
+		Assert.True(card.bgImg.gameObject.activeSelf);
+		Assert.False(card.ChooseImg.gameObject.activeSelf);
+		Assert.Same(card.transform, Play.Get<Transform>("View/FriendsSV/FriendsRect").Cast<Transform>().First());
 		Assert.Empty(EngineHost.errors);
 	}
 
