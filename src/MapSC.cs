@@ -83,8 +83,7 @@ public partial class MapSC : MonoBehaviour
         taskBtn.onClick.AddListener(taskBtnDoing);
         addBtn.onClick.AddListener(AddBtnDoing);
         int placeID = PlayerPrefs.GetInt("playerpreplace");
-        Place[] arr = FileC.instance.jsonPlaceArr;
-        Place place = arr[placeID];
+        Place place = FileC.instance.jsonPlaceArr[placeID];
         titleText.text = place.name;
         if (PlayerPrefs.GetInt("playerStoryIndex") == 48)
         {
@@ -110,11 +109,11 @@ public partial class MapSC : MonoBehaviour
     }
     string LiuyanText()
     {
-        string str = string.Empty;
+        string liuyan = string.Empty;
         // The rumour index is stored so rumours carry on in order across visits. It wraps to 0
         // after the last entry. A stored value at or above the list length throws.
         int index = PlayerPrefs.GetInt("playerliuyanIndex");
-        string[] arr = new string[]
+        string[] liuyans = new string[]
         {
             "最近江湖好像不太平啊！",
             "女娃娃也一定要学武，世道太乱！",
@@ -140,14 +139,14 @@ public partial class MapSC : MonoBehaviour
             "想要玄天经，就得打败【血书老祖】",
             "一人，一酒，一剑天涯！"
         };
-        str = arr[index];
+        liuyan = liuyans[index];
         index++;
-        if (index >= arr.Length)
+        if (index >= liuyans.Length)
         {
             index = 0;
         }
         PlayerPrefs.SetInt("playerliuyanIndex", index);
-        return str;
+        return liuyan;
     }
     //地图相关
     public void ShowMap(int placeID)
@@ -169,9 +168,9 @@ public partial class MapSC : MonoBehaviour
         int[] pointsArray = UtilityFunc.StringToIntArray(place.typeNumList);
         for (int i = 0; i < placeIdsArray.Length; i++)
         {
-            int placeIdTemp = placeIdsArray[i];
-            bool should = false;
-            Place placeChild = FileC.instance.jsonPlaceArr[placeIdTemp];
+            int childPlaceID = placeIdsArray[i];
+            bool visible = false;
+            Place placeChild = FileC.instance.jsonPlaceArr[childPlaceID];
             // Children with hide == 1 appear only when their single condition holds. Any need
             // value not handled below leaves them hidden.
             if (placeChild.hide == 1)
@@ -181,7 +180,7 @@ public partial class MapSC : MonoBehaviour
                     case (int)PlaceNeedType.placeNeedTypeWeather:
                         if (UtilityC.instance.weather == (UtilityC.Weather)placeChild.needNum)
                         {
-                            should = true;
+                            visible = true;
                         }
                         break;
                     case (int)PlaceNeedType.placeNeedTypeHour:
@@ -189,14 +188,14 @@ public partial class MapSC : MonoBehaviour
                         // only during that one hour of the day.
                         if (System.DateTime.Now.Hour == placeChild.needNum)
                         {
-                            should = true;
+                            visible = true;
                         }
                         break;
                     //剧情影响地图
                     case (int)PlaceNeedType.placeNeedTypeBorn:
                         if (UnityEngine.PlayerPrefs.GetInt("playerborn") == placeChild.needNum)
                         {
-                            should = true;
+                            visible = true;
                         }
                         break;
                     case (int)PlaceNeedType.placeNeedTypeStory:
@@ -204,47 +203,47 @@ public partial class MapSC : MonoBehaviour
                         // passed needNum. The other conditions need an exact match.
                         if (PlayerPrefs.GetInt("playerStoryIndex") >= placeChild.needNum)
                         {
-                            should = true;
+                            visible = true;
                         }
                         break;
                     case (int)PlaceNeedType.placeNeedTypeFriend:
                         if (UtilityFunc.FriendState(placeChild.needNum) == 1)
                         {
-                            should = true;
+                            visible = true;
                         }
                         break;
                 }
             }
             else
             {
-                should = true;
+                visible = true;
             }
-            if (should)
+            if (visible)
             {
-                AddMapCell(placeIdTemp, pointsArray[i]);
+                AddMapCell(childPlaceID, pointsArray[i]);
             }
         }
         LiuYanDoing();
     }
-    void AddMapCell(int placeIds, int point)
+    void AddMapCell(int cellID, int point)
     {
         //根据point计算出位置
         GameObject prefab = Resources.Load("Prefabs/MapCell") as GameObject;
         Transform mapCell = Instantiate(prefab.transform, PlacePanel);
         float cellWidth = UtilityFunc.RealScreenW() / 4f;
         float cellHeight = placePanelH / 4f;
-        // A point of 16 or more lands below the grid, because nothing here clamps m to the range
+        // A point of 16 or more lands below the grid, because nothing here clamps row to the range
         // 0..3.
-        int m = point / 4;
-        int n = point % 4;
-        float cellX = (n * cellWidth + cellWidth / 2f - cellWidth * 2f) / 100f;
-        float cellY = (2f * cellHeight - (m * cellHeight + cellHeight / 2f)) / 100f;
+        int row = point / 4;
+        int column = point % 4;
+        float cellX = (column * cellWidth + cellWidth / 2f - cellWidth * 2f) / 100f;
+        float cellY = (2f * cellHeight - (row * cellHeight + cellHeight / 2f)) / 100f;
         // The +1 shifts the whole grid up one world unit, so the grid's centre is not at the world
         // origin.
         Vector3 v3Cell = new Vector3(cellX, cellY + 1, 0f);
         mapCell.position = v3Cell;
-        MapCellOC mco = mapCell.GetComponent<MapCellOC>();
-        mco.InitView(placeIds);
+        MapCellOC mapCellOC = mapCell.GetComponent<MapCellOC>();
+        mapCellOC.InitView(cellID);
     }
     #region cell被选中后的处理
     public void OnCellSelected(int cellIds, Vector3 cellPosition)
@@ -338,15 +337,15 @@ public partial class MapSC : MonoBehaviour
     }
     void AddBtnDoing()
     {
-        Transform View = GameObject.Find("View").transform;
+        Transform view = GameObject.Find("View").transform;
         GameObject prefab = Resources.Load("Prefabs/RoleDialog") as GameObject;
-        Transform inputDialog = Instantiate(prefab.transform, View);
-        RoleDialogOC rdOC = inputDialog.GetComponent<RoleDialogOC>();
-        rdOC.InitView(selectedCellID);
+        Transform roleDialog = Instantiate(prefab.transform, view);
+        RoleDialogOC roleDialogOC = roleDialog.GetComponent<RoleDialogOC>();
+        roleDialogOC.InitView(selectedCellID);
     }
     private void TaskBtnConfig(int placeID)
     {
-        string str = string.Empty;
+        string btnStr = string.Empty;
         Story taskStory = FileC.instance.jsonStoryArr[PlayerPrefs.GetInt("playerStoryIndex")];
         Debug.Log("cell placeID:" + placeID.ToString());
         Debug.Log("storyID:" + taskStory.ids + " story taskNeed:" + taskStory.taskNeed);
@@ -356,7 +355,7 @@ public partial class MapSC : MonoBehaviour
         {
             if (placeID == int.Parse(taskStory.taskNeed))
             {
-                str = taskStory.button;
+                btnStr = taskStory.button;
             }
             Debug.Log("cell taskNeed:" + taskStory.taskNeed);
         }
@@ -369,7 +368,7 @@ public partial class MapSC : MonoBehaviour
             {
                 if (placeID == int.Parse(storyButtonValues[i]))
                 {
-                    str = storyButtonValues[2];
+                    btnStr = storyButtonValues[2];
                     break;
                 }
             }
@@ -379,7 +378,7 @@ public partial class MapSC : MonoBehaviour
         {
             if (placeID == taskStory.taskNeedNum)
             {
-                str = "点开";
+                btnStr = "点开";
             }
         }
         else if (taskStory.taskType == StoryTaskType.StoryTaskTypeMovie)
@@ -387,7 +386,7 @@ public partial class MapSC : MonoBehaviour
             //要到特定某个地点激活
             if (placeID == int.Parse(taskStory.taskNeed))
             {
-                str = "开始新生活";
+                btnStr = "开始新生活";
             }
         }
         //全地图的需要特殊处理
@@ -400,11 +399,11 @@ public partial class MapSC : MonoBehaviour
                 TaskSpecial(placeID);
             }
         }
-        Debug.Log(str);
-        if (str != string.Empty)
+        Debug.Log(btnStr);
+        if (btnStr != string.Empty)
         {
             taskBtn.gameObject.SetActive(true);
-            taskBtn.GetComponentInChildren<Text>().text = str;
+            taskBtn.GetComponentInChildren<Text>().text = btnStr;
         }
         else
         {
@@ -418,8 +417,8 @@ public partial class MapSC : MonoBehaviour
         if (placeID == 133)
         {
             UtilityFunc.ShowFullScreenMovie("sx", "gui");
-            int index = PlayerPrefs.GetInt("playerStoryIndex");
-            PlayerPrefs.SetInt("playerStoryIndex", index + 1);
+            int storyIndex = PlayerPrefs.GetInt("playerStoryIndex");
+            PlayerPrefs.SetInt("playerStoryIndex", storyIndex + 1);
             PlayerPrefs.Save();
         }
         else if (placeID == 201)
@@ -514,8 +513,8 @@ public partial class MapSC : MonoBehaviour
     {
         GameObject prefab = Resources.Load("Prefabs/Thing") as GameObject;
         Transform thing = Instantiate(prefab.transform, thingContent);
-        ThingOC tOCmapPlaces = thing.GetComponent<ThingOC>();
-        tOCmapPlaces.InitView(thingID, thingType);
+        ThingOC thingOC = thing.GetComponent<ThingOC>();
+        thingOC.InitView(thingID, thingType);
     }
     #endregion
     #region 地点主按钮文字切换
@@ -630,14 +629,14 @@ public partial class MapSC : MonoBehaviour
         Place place = FileC.instance.jsonPlaceArr[placeID];
         PlayerPrefs.SetInt("playerpreplace", placeID);
         titleText.text = place.name;
-        int[] placeIdsArray = UtilityFunc.StringToIntArray(place.typeList);
+        int[] roleIdsArray = UtilityFunc.StringToIntArray(place.typeList);
         int[] pointsArray = UtilityFunc.StringToIntArray(place.typeNumList);
-        for (int i = 0; i < placeIdsArray.Length; i++)
+        for (int i = 0; i < roleIdsArray.Length; i++)
         {
-            int placeIdTemp = placeIdsArray[i];
-            Place placeChild = FileC.instance.jsonPlaceArr[placeIdTemp];
+            int roleID = roleIdsArray[i];
+            Place placeChild = FileC.instance.jsonPlaceArr[roleID];
             // Unlike ShowMap, this applies no hide conditions: every listed role cell is shown.
-            AddMapCell(placeIdTemp, pointsArray[i]);
+            AddMapCell(roleID, pointsArray[i]);
         }
         LiuYanDoing();
     }
@@ -839,8 +838,8 @@ public partial class MapSC : MonoBehaviour
                     // Entries from index 4 on are the candidate goods ids, so at least one must
                     // follow the four fixed fields.
                     int goodsGetCount = typeNumListArray.Length - 4;
-                    int id = UnityEngine.Random.Range(0, goodsGetCount);
-                    int goodsReceiveTypeId = int.Parse(typeNumListArray[4 + id]);
+                    int pick = UnityEngine.Random.Range(0, goodsGetCount);
+                    int goodsReceiveTypeId = int.Parse(typeNumListArray[4 + pick]);
                     int goodsReceiveNum = UnityEngine.Random.Range(minGetNum, maxGetNum);
                     UtilityFunc.ChangeGoods(goodsSpendTypeId, -goodsSpendNum);
                     // A minimum of 0 lets the draw come out as 0: the cost is still paid and
@@ -862,24 +861,24 @@ public partial class MapSC : MonoBehaviour
                 break;
             //数量限制
             case (int)PlaceComplexType.PlaceComplexIDTypePoint:
-                bool should = false;
+                bool revealPlaces = false;
                 // Once the place has been paid for, its level makes later visits reopen the linked
                 // places for free.
                 if (UtilityFunc.PlaceLevel(placeID) > 0)
                 {
-                    should = true;
+                    revealPlaces = true;
                 }
                 else if (UtilityFunc.GoodsAmount(int.Parse(typeNumListArray[0])) >= int.Parse(typeNumListArray[1]))
                 {
                     UtilityFunc.PlaceLevelAdd(placeID);
                     UtilityFunc.ChangeGoods(int.Parse(typeNumListArray[0]), -int.Parse(typeNumListArray[1]));
-                    should = true;
+                    revealPlaces = true;
                 }
                 else
                 {
                     UtilityFunc.ShowTip("物品不足", "需要 " + UtilityFunc.GoodsName(int.Parse(typeNumListArray[0])) + " x" + typeNumListArray[1], parent);
                 }
-                if (should)
+                if (revealPlaces)
                 {
                     // Entries from index 2 on are ids of places to reveal. Each is drawn at the
                     // grid point its parent map gives it, and these cells are added over the
@@ -888,9 +887,9 @@ public partial class MapSC : MonoBehaviour
                     {
                         int toPlaceID = int.Parse(typeNumListArray[i]);
                         Place toPlace = FileC.instance.jsonPlaceArr[toPlaceID];
-                        Place theFromPlace = FileC.instance.jsonPlaceArr[toPlace.up];
-                        int[] placeArr = UtilityFunc.StringToIntArray(theFromPlace.typeList);
-                        int[] pointArr = UtilityFunc.StringToIntArray(theFromPlace.typeNumList);
+                        Place parentPlace = FileC.instance.jsonPlaceArr[toPlace.up];
+                        int[] placeArr = UtilityFunc.StringToIntArray(parentPlace.typeList);
+                        int[] pointArr = UtilityFunc.StringToIntArray(parentPlace.typeNumList);
                         // If the id is not listed in its parent's typeList, this falls back to
                         // grid point 0.
                         int point = 0;
@@ -956,8 +955,8 @@ public partial class MapSC : MonoBehaviour
                 {
                     GameObject prefabBtnGoods = Resources.Load("Prefabs/BtnGoods") as GameObject;
                     Transform btnGoods = Instantiate(prefabBtnGoods.transform, GameObject.Find("View").transform);
-                    BtnGoodsOC tbOC = btnGoods.GetComponent<BtnGoodsOC>();
-                    tbOC.InitView(placeID);
+                    BtnGoodsOC btnGoodsOC = btnGoods.GetComponent<BtnGoodsOC>();
+                    btnGoodsOC.InitView(placeID);
                 }
                 break;
             case (int)PlaceComplexType.PlaceComplexIDTypeStoryGet:
@@ -984,9 +983,9 @@ public partial class MapSC : MonoBehaviour
                     UtilityFunc.ChangeGoods(csGoodsType, -csGoodsNum);
                     // Entries from index 3 on are the candidate goods ids. The upper bound of
                     // Range is exclusive, so any of them can be drawn.
-                    int rV = UnityEngine.Random.Range(3, typeNumListArray.Length);
-                    UtilityFunc.ChangeGoods(int.Parse(typeNumListArray[rV]), csGetNum);
-                    UtilityFunc.ShowGoodsGet(int.Parse(typeNumListArray[rV]), csGetNum);
+                    int pickEntry = UnityEngine.Random.Range(3, typeNumListArray.Length);
+                    UtilityFunc.ChangeGoods(int.Parse(typeNumListArray[pickEntry]), csGetNum);
+                    UtilityFunc.ShowGoodsGet(int.Parse(typeNumListArray[pickEntry]), csGetNum);
                 }
                 else
                 {
@@ -1057,18 +1056,18 @@ public partial class MapSC : MonoBehaviour
     }
     void InputSureTip(string tipString)
     {
-        Transform View = GameObject.Find("View").transform;
+        Transform view = GameObject.Find("View").transform;
         GameObject prefab = Resources.Load("Prefabs/InputDialog") as GameObject;
-        Transform inputDialog = Instantiate(prefab.transform, new Vector3(0, 0, 0), Quaternion.identity, View);
+        Transform inputDialog = Instantiate(prefab.transform, new Vector3(0, 0, 0), Quaternion.identity, view);
         InputDialogOC inputDialogOC = inputDialog.GetComponent<InputDialogOC>();
         inputDialogOC.InitView(tipString, delegate()
         {
-            string str = inputDialogOC.inputText.text;
+            string input = inputDialogOC.inputText.text;
             // An empty input keeps the dialog open so the player can retry. It is destroyed only
             // after a non-empty answer.
-            if (str != string.Empty)
+            if (input != string.Empty)
             {
-                answerString = str;
+                answerString = input;
                 ComplexPlaceAnswer();
                 Destroy(inputDialog.gameObject);
             }
@@ -1081,24 +1080,24 @@ public partial class MapSC : MonoBehaviour
     }
     void InputSureByStory(string tipString)
     {
-        Transform View = GameObject.Find("View").transform;
+        Transform view = GameObject.Find("View").transform;
         GameObject prefab = Resources.Load("Prefabs/InputDialog") as GameObject;
-        Transform inputDialog = Instantiate(prefab.transform, new Vector3(0, 0, 0), Quaternion.identity, View);
+        Transform inputDialog = Instantiate(prefab.transform, new Vector3(0, 0, 0), Quaternion.identity, view);
         InputDialogOC inputDialogOC = inputDialog.GetComponent<InputDialogOC>();
         inputDialogOC.InitView(tipString, delegate()
         {
-            string str = inputDialogOC.inputText.text;
-            if (str != string.Empty)
+            string input = inputDialogOC.inputText.text;
+            if (input != string.Empty)
             {
                 int storyIndex = PlayerPrefs.GetInt("playerStoryIndex");
                 Story taskStory = FileC.instance.jsonStoryArr[storyIndex];
                 // The input is saved under the key named by the story's taskNeed, and the story
                 // then moves to the next step.
-                PlayerPrefs.SetString(taskStory.taskNeed, str);
+                PlayerPrefs.SetString(taskStory.taskNeed, input);
                 PlayerPrefs.SetInt("playerStoryIndex", PlayerPrefs.GetInt("playerStoryIndex") + 1);
                 PlayerPrefs.Save();
-                string[] strArray = UtilityFunc.StringToStringArray(taskStory.replyContent);
-                UtilityFunc.ShowPrizeWithRole(int.Parse(strArray[0]), strArray[1], taskStory.prizeType, taskStory.prizeNum);
+                string[] replyInfo = UtilityFunc.StringToStringArray(taskStory.replyContent);
+                UtilityFunc.ShowPrizeWithRole(int.Parse(replyInfo[0]), replyInfo[1], taskStory.prizeType, taskStory.prizeNum);
                 Destroy(inputDialog.gameObject);
             }
             else
@@ -1116,7 +1115,7 @@ public partial class MapSC : MonoBehaviour
     {
         Debug.Log("fighting");
         Place placeFight = FileC.instance.jsonPlaceArr[fightPlaceID];
-        bool should = true;
+        bool canFight = true;
         // goods entry [3] equal to 1 marks a fight that can be won only once: after its first
         // clear, the place refuses new fights.
         if (placeFight.goods != "null" && UtilityFunc.PlaceLevel(fightPlaceID) > 0)
@@ -1124,10 +1123,10 @@ public partial class MapSC : MonoBehaviour
             int[] goodsInfoArray = UtilityFunc.StringToIntArray(placeFight.goods);
             if (goodsInfoArray[3] == 1)
             {
-                should = false;
+                canFight = false;
             }
         }
-        if (!should)
+        if (!canFight)
         {
             UtilityFunc.ShowTipText("已完结~");
             return;
