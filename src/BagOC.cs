@@ -37,8 +37,8 @@ public class BagOC : MonoBehaviour
     private void InitView()
     {
         this.UtilityWork();
-        List<DbGoods> list = UtilityFunc.GoodsAll();
-        this.AddGoods(list);
+        List<DbGoods> goodsList = UtilityFunc.GoodsAll();
+        this.AddGoods(goodsList);
     }
 
     private void AddGoods(List<DbGoods> goodsList)
@@ -49,24 +49,24 @@ public class BagOC : MonoBehaviour
         }
         // Rows needed at four items per row, rounded up, times 110 per row. Example: 9 items give
         // 2 + 1 = 3 rows, so 330.
-        float num = (float)(((int)((float)goodsList.Count / 4f) + ((goodsList.Count % 4 != 0) ? 1 : 0)) * 110);
-        Debug.Log("height:" + num);
+        float height = ((int)(goodsList.Count / 4f) + ((goodsList.Count % 4 != 0) ? 1 : 0)) * 110;
+        Debug.Log("height:" + height);
         // Content is only resized when the rows are taller than the 440 visible height; shorter
         // lists keep the prefab's size.
-        if (num > this.bagContentH)
+        if (height > this.bagContentH)
         {
-            Debug.Log("height:" + num);
-            RectTransform component = base.gameObject.transform.Find(this.contentPath).GetComponent<RectTransform>();
+            Debug.Log("height:" + height);
+            RectTransform content = base.gameObject.transform.Find(this.contentPath).GetComponent<RectTransform>();
             // Shifting by half the extra height keeps the top row at the top of the view. Example:
             // 660 tall gives a y of (440 - 660) / 2 = -110.
-            component.anchoredPosition = new Vector2(0f, (this.bagContentH - num) / 2f);
-            component.sizeDelta = new Vector2(component.rect.width, num);
+            content.anchoredPosition = new Vector2(0f, (this.bagContentH - height) / 2f);
+            content.sizeDelta = new Vector2(content.rect.width, height);
             Debug.Log(string.Concat(new object[]
             {
                 "anchoredPositionX:",
-                component.anchoredPosition.x,
+                content.anchoredPosition.x,
                 " content.anchoredPositionY:",
-                component.anchoredPosition.y
+                content.anchoredPosition.y
             }));
         }
         for (int i = 0; i < goodsList.Count; i++)
@@ -78,11 +78,11 @@ public class BagOC : MonoBehaviour
 
     private void InitGoods(int goodsID, int num)
     {
-        Transform transform = base.gameObject.transform.Find(this.contentPath);
-        GameObject original = (GameObject)Resources.Load("Prefabs/GoodsRect");
-        Transform transform2 = UnityEngine.Object.Instantiate<Transform>(original.transform, transform);
-        GoodsOC component = transform2.GetComponent<GoodsOC>();
-        component.InitView(goodsID, num, false);
+        Transform content = base.gameObject.transform.Find(this.contentPath);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/GoodsRect");
+        Transform cell = UnityEngine.Object.Instantiate<Transform>(prefab.transform, content);
+        GoodsOC goodsOC = cell.GetComponent<GoodsOC>();
+        goodsOC.InitView(goodsID, num, false);
     }
 
     private void UtilityWork()
@@ -94,7 +94,7 @@ public class BagOC : MonoBehaviour
         });
         this.moneyText.text = PlayerPrefs.GetInt("playermoney").ToString();
         this.goldText.text = PlayerPrefs.GetInt("playergold").ToString();
-        this.sellBtn.onClick.AddListener(new UnityAction(this.ShowSellMany));
+        this.sellBtn.onClick.AddListener(this.ShowSellMany);
         this.typeAllBtn.onClick.AddListener(delegate
         {
             this.ShowGoodsByType(-1, false);
@@ -116,8 +116,8 @@ public class BagOC : MonoBehaviour
     private void ShowSellMany()
     {
         Transform parent = GameObject.Find("View").transform;
-        GameObject original = (GameObject)Resources.Load("Prefabs/SellMany");
-        UnityEngine.Object.Instantiate<Transform>(original.transform, parent);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/SellMany");
+        UnityEngine.Object.Instantiate<Transform>(prefab.transform, parent);
     }
 
     private void ShowGoodsByType(int type, bool mustDo)
@@ -130,38 +130,38 @@ public class BagOC : MonoBehaviour
         this.preGoodsType = type;
         // Old item cells are removed before the new list is added. Destroy is deferred to the end
         // of the frame, so both sets exist briefly.
-        GoodsOC[] componentsInChildren = base.gameObject.transform.Find(this.contentPath).GetComponentsInChildren<GoodsOC>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        GoodsOC[] oldCells = base.gameObject.transform.Find(this.contentPath).GetComponentsInChildren<GoodsOC>();
+        for (int i = 0; i < oldCells.Length; i++)
         {
-            UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+            UnityEngine.Object.Destroy(oldCells[i].gameObject);
         }
         // The content goes back to the 440 visible height; AddGoods grows it again for a long list.
         RectTransform content = base.gameObject.transform.Find(this.contentPath).GetComponent<RectTransform>();
         content.anchoredPosition = new Vector2(0f, 0f);
         content.sizeDelta = new Vector2(content.rect.width, this.bagContentH);
-        List<DbGoods> list = null;
+        List<DbGoods> goodsList = null;
         // Type codes: -1 is all, 0 equipment, 1 books, 2 utility. Any other value leaves the list
         // null, so AddGoods adds nothing.
         switch (type)
         {
             case -1:
-                list = UtilityFunc.GoodsAll();
+                goodsList = UtilityFunc.GoodsAll();
                 this.choosedImage.position = this.typeAllBtn.transform.position;
                 break;
             case 0:
-                list = UtilityFunc.GoodsByType(GoodsType.GoodsTypeEquip);
+                goodsList = UtilityFunc.GoodsByType(GoodsType.GoodsTypeEquip);
                 this.choosedImage.position = this.typeEquipBtn.transform.position;
                 break;
             case 1:
-                list = UtilityFunc.GoodsByType(GoodsType.GoodsTypeBook);
+                goodsList = UtilityFunc.GoodsByType(GoodsType.GoodsTypeBook);
                 this.choosedImage.position = this.typeBookBtn.transform.position;
                 break;
             case 2:
-                list = UtilityFunc.GoodsByType(GoodsType.GoodsTypeUtility);
+                goodsList = UtilityFunc.GoodsByType(GoodsType.GoodsTypeUtility);
                 this.choosedImage.position = this.typeUtilityBtn.transform.position;
                 break;
         }
-        this.AddGoods(list);
+        this.AddGoods(goodsList);
     }
 
     /// <summary>
