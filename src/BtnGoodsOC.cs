@@ -26,15 +26,9 @@ public class BtnGoodsOC : MonoBehaviour
     {
         // Defaults to slot 1 until a slot button is pressed.
         this.chooseIndex = 1;
-        List<int> list = new List<int>();
-        list.Add(0);
-        list.Add(0);
-        list.Add(0);
-        list.Add(0);
-        list.Add(0);
         // One chosen goods ID per answer slot, 0 when nothing is chosen; five slots match the five
         // buttons.
-        this.answerList = list;
+        this.answerList = new List<int> { 0, 0, 0, 0, 0 };
     }
 
     public void InitView(int placeID)
@@ -43,9 +37,9 @@ public class BtnGoodsOC : MonoBehaviour
         Place place = FileC.instance.jsonPlaceArr[placeID];
         // Layout of typeNumList: [0] reward goods ID, [1] reward count, [2] title, then pairs of
         // (expected goods ID, label) starting at index 3.
-        string[] array = UtilityFunc.StringToStringArray(place.typeNumList);
-        titleText.text = array[2];
-        for (int i = 3; i < array.Length; i += 2)
+        string[] typeNums = UtilityFunc.StringToStringArray(place.typeNumList);
+        titleText.text = typeNums[2];
+        for (int i = 3; i < typeNums.Length; i += 2)
         {
             // Index 3 is slot 1, 5 is slot 2, and so on up to 11 for slot 5. Any pairs beyond the
             // fifth are ignored.
@@ -59,7 +53,7 @@ public class BtnGoodsOC : MonoBehaviour
                     });
                     // The label sits just after the expected ID, so an odd-length list would index
                     // past the end.
-                    this.text1.text = array[(i + 1)];
+                    this.text1.text = typeNums[(i + 1)];
                     break;
                 case 2:
                     this.btn2.gameObject.SetActive(true);
@@ -67,7 +61,7 @@ public class BtnGoodsOC : MonoBehaviour
                     {
                         this.ShowGoodsChoose(2);
                     });
-                    this.text2.text = array[(i + 1)];
+                    this.text2.text = typeNums[(i + 1)];
                     break;
                 case 3:
                     this.btn3.gameObject.SetActive(true);
@@ -75,7 +69,7 @@ public class BtnGoodsOC : MonoBehaviour
                     {
                         this.ShowGoodsChoose(3);
                     });
-                    this.text3.text = array[(i + 1)];
+                    this.text3.text = typeNums[(i + 1)];
                     break;
                 case 4:
                     this.btn4.gameObject.SetActive(true);
@@ -83,7 +77,7 @@ public class BtnGoodsOC : MonoBehaviour
                     {
                         this.ShowGoodsChoose(4);
                     });
-                    this.text4.text = array[(i + 1)];
+                    this.text4.text = typeNums[(i + 1)];
                     break;
                 case 5:
                     this.btn5.gameObject.SetActive(true);
@@ -91,11 +85,11 @@ public class BtnGoodsOC : MonoBehaviour
                     {
                         this.ShowGoodsChoose(5);
                     });
-                    this.text5.text = array[(i + 1)];
+                    this.text5.text = typeNums[(i + 1)];
                     break;
             }
         }
-        this.sureBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.TestAnswer));
+        this.sureBtn.onClick.AddListener(this.TestAnswer);
         this.cancelBtn.onClick.AddListener(delegate
         {
             UnityEngine.Object.Destroy(base.gameObject);
@@ -105,34 +99,34 @@ public class BtnGoodsOC : MonoBehaviour
     private void ShowGoodsChoose(int btnIndex)
     {
         this.chooseIndex = btnIndex;
-        GameObject original = (GameObject)Resources.Load("Prefabs/GoodsChoose");
-        Transform transform = UnityEngine.Object.Instantiate<Transform>(original.transform, GameObject.Find("View").transform);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/GoodsChoose");
+        UnityEngine.Object.Instantiate<Transform>(prefab.transform, GameObject.Find("View").transform);
     }
 
     private void TestAnswer()
     {
-        bool flag = true;
+        bool allMatch = true;
         Place place = FileC.instance.jsonPlaceArr[this.placeIds];
-        string[] array = UtilityFunc.StringToStringArray(place.typeNumList);
+        string[] typeNums = UtilityFunc.StringToStringArray(place.typeNumList);
         // Every listed pair must match the goods placed in the same slot; (i - 3) / 2 maps 3, 5, 7
         // to slots 0, 1, 2.
-        for (int i = 3; i < array.Length; i += 2)
+        for (int i = 3; i < typeNums.Length; i += 2)
         {
-            if (int.Parse(array[i]) != this.answerList[(i - 3) / 2])
+            if (int.Parse(typeNums[i]) != this.answerList[(i - 3) / 2])
             {
-                flag = false;
+                allMatch = false;
                 break;
             }
         }
-        if (flag)
+        if (allMatch)
         {
-            int num = int.Parse(array[0]);
-            int num2 = int.Parse(array[1]);
-            UtilityFunc.ChangeGoods(num, num2);
+            int rewardID = int.Parse(typeNums[0]);
+            int rewardNum = int.Parse(typeNums[1]);
+            UtilityFunc.ChangeGoods(rewardID, rewardNum);
             // The reward is granted and the place level raised only on a full match. A wrong
             // answer leaves everything unchanged.
             UtilityFunc.PlaceLevelAdd(this.placeIds);
-            UtilityFunc.ShowGoodsGet(num, num2);
+            UtilityFunc.ShowGoodsGet(rewardID, rewardNum);
             UnityEngine.Object.Destroy(base.gameObject);
         }
         else
@@ -170,8 +164,8 @@ public class BtnGoodsOC : MonoBehaviour
         {
             return;
         }
-        Image component = button.GetComponent<Image>();
-        component.sprite = (Resources.Load("Images/Goods/goods" + goodsID + "m", typeof(Sprite)) as Sprite);
+        Image image = button.GetComponent<Image>();
+        image.sprite = (Resources.Load("Images/Goods/goods" + goodsID + "m", typeof(Sprite)) as Sprite);
         this.answerList[this.chooseIndex - 1] = goodsID;
     }
 
