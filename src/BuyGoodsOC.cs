@@ -20,7 +20,7 @@ public class BuyGoodsOC : MonoBehaviour
     private string priceTypeString;
     private int numToBuy;
     /// <summary>
-    /// Purchase count bounds; addNum and ReduceNum repeat them as literals.
+    /// Purchase count bounds, kept by addNum and ReduceNum.
     /// </summary>
     private const int minNum = 1;
     private const int maxNum = 100;
@@ -42,9 +42,9 @@ public class BuyGoodsOC : MonoBehaviour
         {
             this.SliderChangeNum();
         });
-        this.reduceNumBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.ReduceNum));
-        this.addNumBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.addNum));
-        this.buyBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.BuyGoods));
+        this.reduceNumBtn.onClick.AddListener(this.ReduceNum);
+        this.addNumBtn.onClick.AddListener(this.addNum);
+        this.buyBtn.onClick.AddListener(this.BuyGoods);
         this.CloseBtn.onClick.AddListener(delegate
         {
             UnityEngine.Object.Destroy(base.gameObject);
@@ -79,7 +79,7 @@ public class BuyGoodsOC : MonoBehaviour
 
     private void ReduceNum()
     {
-        if (this.numToBuy > 1)
+        if (this.numToBuy > minNum)
         {
             this.numToBuy--;
         }
@@ -88,7 +88,7 @@ public class BuyGoodsOC : MonoBehaviour
 
     private void addNum()
     {
-        if (this.numToBuy < 100)
+        if (this.numToBuy < maxNum)
         {
             this.numToBuy++;
         }
@@ -105,19 +105,19 @@ public class BuyGoodsOC : MonoBehaviour
     {
         Goods goods = FileC.instance.jsonGoodsArr[ids];
         // Total cost is unit price times count. Example: price 30 times 4 is 120.
-        int num = this.price * this.numToBuy;
-        int num2 = this.haveNumByType(goods.priceType);
+        int cost = this.price * this.numToBuy;
+        int balance = this.haveNumByType(goods.priceType);
         // The currency is taken before the goods are granted, and only when the balance covers the
         // whole cost.
-        if (num2 >= num)
+        if (balance >= cost)
         {
             switch (goods.priceType)
             {
                 case PriceType.PriceTypeGold:
-                    UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsGold, -num);
+                    UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsGold, -cost);
                     break;
                 case PriceType.PriceTypeMoney:
-                    UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, -num);
+                    UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, -cost);
                     break;
             }
             UtilityFunc.ChangeGoods(this.ids, this.numToBuy);
