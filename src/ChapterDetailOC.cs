@@ -40,10 +40,10 @@ public class ChapterDetailOC : MonoBehaviour
     }
 
     /// <summary>
-    /// Auto-clear for num rounds. Chapters past the saved progress are refused, and so is the
+    /// Auto-clears the given rounds. Chapters past the saved progress are refused, and so is the
     /// current chapter until every stage in it has been beaten.
     /// </summary>
-    private void SaoDang(int num)
+    private void SaoDang(int rounds)
     {
         if (this.ids > PlayerPrefs.GetInt("playerTxdyChapter"))
         {
@@ -59,14 +59,14 @@ public class ChapterDetailOC : MonoBehaviour
         }
         // Each round costs 100 coins, and the full amount is taken up front. Example: 50 rounds
         // cost 5000.
-        int needMoney = 100 * num;
+        int needMoney = 100 * rounds;
         int haveMoney = PlayerPrefs.GetInt("playermoney");
         if (haveMoney >= needMoney)
         {
             UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, -needMoney);
-            GameObject original = (GameObject)Resources.Load("Prefabs/FullScreenBg");
-            Instantiate<Transform>(original.transform, GameObject.Find("View").transform);
-            StartCoroutine(StartSaoDang(num, 1));
+            GameObject prefab = (GameObject)Resources.Load("Prefabs/FullScreenBg");
+            Instantiate<Transform>(prefab.transform, GameObject.Find("View").transform);
+            StartCoroutine(StartSaoDang(rounds, 1));
         }
         else
         {

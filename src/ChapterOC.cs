@@ -21,13 +21,13 @@ public class ChapterOC : MonoBehaviour, IPointerClickHandler
         goodsText.text = "建议等级:" + (txdy.ids*7+1).ToString();
         chapterImg.sprite = (Resources.Load("Images/Chapter/chapter" + chapterID, typeof(Sprite)) as Sprite);
         int playTxdy = PlayerPrefs.GetInt("playerTxdyChapter");
-        int ids = PlayerPrefs.GetInt("playerTxdyChapterLevel");
+        int playTxdyLevel = PlayerPrefs.GetInt("playerTxdyChapterLevel");
         int curLen = UtilityFunc.StringToStringArray(txdy.fighters).Length;
         // The current chapter and any later ones show the saved stage progress. Later ones show
         // the same counter as the current chapter.
         if (chapterID >= playTxdy)
         {
-            levelText.text = "关卡:" + (ids+1) + "/" + curLen;
+            levelText.text = "关卡:" + (playTxdyLevel+1) + "/" + curLen;
         }
         else
         {
@@ -44,10 +44,10 @@ public class ChapterOC : MonoBehaviour, IPointerClickHandler
     private void ShowDetail()
     {
         Transform parent = GameObject.Find("View").transform;
-        GameObject original = (GameObject)Resources.Load("Prefabs/ChapterDetail");
-        Transform transform = UnityEngine.Object.Instantiate<Transform>(original.transform, parent);
-        ChapterDetailOC component = transform.GetComponent<ChapterDetailOC>();
-        component.InitView(this.ids);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/ChapterDetail");
+        Transform detail = UnityEngine.Object.Instantiate<Transform>(prefab.transform, parent);
+        ChapterDetailOC detailOC = detail.GetComponent<ChapterDetailOC>();
+        detailOC.InitView(this.ids);
     }
 
 }
