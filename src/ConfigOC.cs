@@ -67,9 +67,9 @@ public class ConfigOC : MonoBehaviour
             Debug.Log("A:key int role sound:" + PlayerPrefs.GetInt("roleSoundOn"));
             UtilityFunc.SetBoolValueOfPref("roleSoundOn", !UtilityFunc.BoolValueOfPref("roleSoundOn"));
             Debug.Log("B:key int role sound:" + PlayerPrefs.GetInt("roleSoundOn"));
-            bool closeOn = UtilityFunc.BoolValueOfPref("roleSoundOn");
+            bool roleSoundOn = UtilityFunc.BoolValueOfPref("roleSoundOn");
             Debug.Log("C:key int role sound:" + PlayerPrefs.GetInt("roleSoundOn"));
-            roleSoundImg.sprite = Resources.Load("Images/Btn/" + (closeOn ? "btn_swith_on" : "btn_swith_off"), typeof(Sprite)) as Sprite;
+            roleSoundImg.sprite = Resources.Load("Images/Btn/" + (roleSoundOn ? "btn_swith_on" : "btn_swith_off"), typeof(Sprite)) as Sprite;
             Debug.Log("D:key int role sound:" + PlayerPrefs.GetInt("roleSoundOn"));
         });
 
@@ -84,7 +84,7 @@ public class ConfigOC : MonoBehaviour
         rolesBtn.onClick.AddListener(() =>
         {
             GameObject optionPre = Resources.Load<GameObject>("Prefabs/SoundRolesNames");
-            Transform optionFace = Instantiate(optionPre.transform, GameObject.Find("View").transform);
+            Instantiate(optionPre.transform, GameObject.Find("View").transform);
         });
     }
 }

@@ -18,10 +18,10 @@ public class EquipCellOC : MonoBehaviour
     /// <summary>
     /// Returns null if no "View/EquipDoing" object exists; Destroy(null) then does nothing.
     /// </summary>
-    private GameObject EquipDoingOC()
+    private GameObject FindEquipDoing()
     {
-        GameObject getEquipDoing = GameObject.Find("View/EquipDoing");//如果找不到为null，不会报错
-        Debug.Log(getEquipDoing == null ? "jiance....null" : "jiance:" + getEquipDoing.name);
+        GameObject equipDoing = GameObject.Find("View/EquipDoing");//如果找不到为null，不会报错
+        Debug.Log(equipDoing == null ? "jiance....null" : "jiance:" + equipDoing.name);
         return GameObject.Find("View/EquipDoing");
     }
 
@@ -66,7 +66,7 @@ public class EquipCellOC : MonoBehaviour
         // The info screen reloads before the picker closes, so it shows the new slot.
         infoSC.ReloadEquips();
         Debug.Log("jiance ......2");
-        Destroy(EquipDoingOC());
+        Destroy(FindEquipDoing());
         Debug.Log("jiance ......3");
     }
 }
