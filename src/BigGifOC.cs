@@ -21,7 +21,7 @@ public class BigGifOC : MonoBehaviour
     IEnumerator ChangeImage(Image image, int picIndex, int picAmount, string preString)
     {
         image.sprite = Resources.Load("Images/Gif/"+ preString + picIndex, typeof(Sprite)) as Sprite;
-        yield return new WaitForSeconds(playTime/(float)picAmount);
+        yield return new WaitForSeconds(playTime/picAmount);
         if (picIndex == picAmount-1)
         {
             Destroy(gameObject);

@@ -63,13 +63,13 @@ public class DownFlyOC : MonoBehaviour
         {
             //本段移动后最后一个x和y的坐标
             float tweenWindOffeX0 = tweenWindOffeX * Random.Range(0.8f, 1.1f);    //微调每小段横向移动距离
-            Vector3 tweenPosition = new Vector3(Random.Range(-75f, 75f), Random.Range(-75f, 75f), Random.Range(-75f, 75f));
+            Vector3 tweenRotation = new Vector3(Random.Range(-75f, 75f), Random.Range(-75f, 75f), Random.Range(-75f, 75f));
             downPos -= tweenHeight;
             leftPos += tweenWindOffeX0;
 
             //横向，竖向，转圈运动动作
             downThingTween.Append(downThing.DOLocalMoveX(leftPos, tweenTime).SetEase(Ease.Linear));
-            downThingTween.Join(downThing.DOLocalRotate(tweenPosition, tweenTime));
+            downThingTween.Join(downThing.DOLocalRotate(tweenRotation, tweenTime));
             downThingTween.Join(downThing.DOLocalMoveY(downPos, tweenTime).SetEase(Ease.Linear));
         }
 
