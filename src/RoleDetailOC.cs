@@ -127,8 +127,8 @@ public class RoleDetailOC : MonoBehaviour {
     }
   
     private void Movie1V1(){
-        GameObject Prefab=(GameObject)Resources.Load("Prefabs/DuGuShuai");
-        Instantiate(Prefab.transform,transform);
+        GameObject prefab=(GameObject)Resources.Load("Prefabs/DuGuShuai");
+        Instantiate(prefab.transform,transform);
     }
 
     //扣表技能加载
@@ -270,13 +270,13 @@ public class RoleDetailOC : MonoBehaviour {
             return;
         }
         int exp=UtilityFunc.FriendUpLevelExp(level);
-        int getIDs = sex ==0 ? 52 : 51;
+        int giftID = sex ==0 ? 52 : 51;
 
-        int myHave=UtilityFunc.GoodsAmount(getIDs);
+        int myHave=UtilityFunc.GoodsAmount(giftID);
         string goodsName= sex ==0 ? "美酒" : "鲜花";
         
         if(myHave>=exp){
-            UtilityFunc.ChangeGoods(getIDs,-exp);
+            UtilityFunc.ChangeGoods(giftID,-exp);
             UtilityFunc.FriendUpLevel(ids,level);
             // Raises the local copy to match the stored level that FriendUpLevel has just updated,
             // so the refresh below shows the new level.
@@ -292,9 +292,9 @@ public class RoleDetailOC : MonoBehaviour {
             SkillData(FileC.instance.jsonRoleArr[ids]); //升级技能列表
             propText.text=UtilityFunc.RoleProp(ids, level);//更新属性
             levelText.text=level.ToString();
-            FriendsSC FriCon =GameObject.Find("Controller").GetComponent<FriendsSC>();
-            if(FriCon!=null){//只在伙伴界面刷新
-                FriCon.ShowUtilityData();
+            FriendsSC friendsSC =GameObject.Find("Controller").GetComponent<FriendsSC>();
+            if(friendsSC!=null){//只在伙伴界面刷新
+                friendsSC.ShowUtilityData();
             }
             UtilityFunc.LevelUpGif();
         }else{
@@ -369,17 +369,17 @@ public class RoleDetailOC : MonoBehaviour {
 
     //初始弹出窗口
     private void ShowSkillDetail(int skillID, int skillLevel){
-        GameObject	pb=(GameObject)Resources.Load("Prefabs/SkillDetail");
-        Transform	obj=Instantiate(pb.transform,GameObject.Find("View").transform);
-        SkillDetailOC playOne= obj.GetComponent<SkillDetailOC>();
-        playOne.InitView(skillID, skillLevel, false);
+        GameObject	prefab=(GameObject)Resources.Load("Prefabs/SkillDetail");
+        Transform	detailPanel=Instantiate(prefab.transform,GameObject.Find("View").transform);
+        SkillDetailOC skillDetailOC= detailPanel.GetComponent<SkillDetailOC>();
+        skillDetailOC.InitView(skillID, skillLevel, false);
     }
 
     //取名窗口InputDialog
     private void InputSureTip(string tipString){
         Transform parent= GameObject.Find("View").transform;
-        GameObject	pb=(GameObject)Resources.Load("Prefabs/InputDialog");
-        Transform	dialog=Instantiate(pb.transform,new Vector3(0,0,0),Quaternion.identity,parent);
+        GameObject	prefab=(GameObject)Resources.Load("Prefabs/InputDialog");
+        Transform	dialog=Instantiate(prefab.transform,new Vector3(0,0,0),Quaternion.identity,parent);
         Button cancelBtn=dialog.Find("CancelBtn").GetComponent<Button>();
         Button sureBtn=dialog.Find("SureBtn").GetComponent<Button>();
         Text tipText=dialog.Find("TipText").GetComponent<Text>();
