@@ -17,7 +17,7 @@ public class RoleDialogOC : MonoBehaviour {
     public void InitView (int NPCplaceID) {
         placeID = NPCplaceID;
         Place place = FileC.instance.jsonPlaceArr[NPCplaceID];
-        string[] list=UtilityFunc.StringToStringArray(place.typeNumList);
+        string[] fields=UtilityFunc.StringToStringArray(place.typeNumList);
         // typeList must hold a single integer role id or int.Parse throws.
         int roleID=int.Parse(place.typeList);
         int placeLevel = UtilityFunc.PlaceLevel(NPCplaceID);
@@ -28,24 +28,24 @@ public class RoleDialogOC : MonoBehaviour {
         });
 
         // Any value outside 1 to 3 leaves the panel with only the cancel button working.
-        switch (int.Parse(list[0]))//switch case
+        switch (int.Parse(fields[0]))//switch case
         {  
             // Layout 1: [1,buttonText,goodsID,goodsNum,line0,line1,...]. The reward is given only
             // on the last line, and each confirm advances placeLevel by 1.
             case 1:
-                if(placeLevel+4>=list.Length){OverBtnDoing();break;}//已是最后一句话
-                desText.text=list[placeLevel+4];
-                sureBtnText.text=list[1];
-                int getGoodsID=int.Parse(list[2]);
-                int getGoodsNum=int.Parse(list[3]);
-                if(placeLevel+4==list.Length-1){//提示得到物品最后一句
+                if(placeLevel+4>=fields.Length){OverBtnDoing();break;}//已是最后一句话
+                desText.text=fields[placeLevel+4];
+                sureBtnText.text=fields[1];
+                int getGoodsID=int.Parse(fields[2]);
+                int getGoodsNum=int.Parse(fields[3]);
+                if(placeLevel+4==fields.Length-1){//提示得到物品最后一句
                     prizeText.text=UtilityFunc.GoodsName(getGoodsID)+" +"+getGoodsNum.ToString();
                 }
                 
                 sureBtn.onClick.AddListener(()=>{
-                    Debug.Log("placeLevel:"+placeLevel+" list: "+list.Length);
+                    Debug.Log("placeLevel:"+placeLevel+" list: "+fields.Length);
                     
-                    if(placeLevel+4==list.Length-1){//得到物品最后一句
+                    if(placeLevel+4==fields.Length-1){//得到物品最后一句
                         UtilityFunc.ChangeGoods(getGoodsID,getGoodsNum);
                     }
                     UtilityFunc.PlaceLevelAdd(placeID);
@@ -59,13 +59,13 @@ public class RoleDialogOC : MonoBehaviour {
             case 2:
                 // Guards only the line index, so a trailing partial triple makes the cost parse go
                 // out of range.
-                if(placeLevel*3+5>=list.Length){OverBtnDoing();break;}//已是最后一句话
-                desText.text=list[placeLevel*3+5];
-                sureBtnText.text=list[2];
-                int getGoodsID2=int.Parse(list[3]);
-                int getGoodsNum2=int.Parse(list[4]);
-                int useGoodsID2=int.Parse(list[placeLevel*3+5+1]);
-                int useGoodsNum2=int.Parse(list[placeLevel*3+5+2]);
+                if(placeLevel*3+5>=fields.Length){OverBtnDoing();break;}//已是最后一句话
+                desText.text=fields[placeLevel*3+5];
+                sureBtnText.text=fields[2];
+                int getGoodsID2=int.Parse(fields[3]);
+                int getGoodsNum2=int.Parse(fields[4]);
+                int useGoodsID2=int.Parse(fields[placeLevel*3+5+1]);
+                int useGoodsNum2=int.Parse(fields[placeLevel*3+5+2]);
 
                 Debug.Log("wupinID:"+useGoodsID2+" num"+useGoodsNum2);
                 sureBtn.onClick.AddListener(()=>{
@@ -76,8 +76,8 @@ public class RoleDialogOC : MonoBehaviour {
                         UtilityFunc.ChangeGoods(getGoodsID2,getGoodsNum2);
                         UtilityFunc.ChangeGoods(useGoodsID2,-useGoodsNum2);
                         UtilityFunc.PlaceLevelAdd(placeID);
-                        string[] GoodsStr=UtilityFunc.StringToStringArray(place.goods);
-                        UtilityFunc.ShowTip(GoodsStr[0],GoodsStr[1],GameObject.Find("View").transform);
+                        string[] goodsTip=UtilityFunc.StringToStringArray(place.goods);
+                        UtilityFunc.ShowTip(goodsTip[0],goodsTip[1],GameObject.Find("View").transform);
                         Destroy(this.gameObject );//摧毁弹层
                     }
                 });
@@ -86,14 +86,14 @@ public class RoleDialogOC : MonoBehaviour {
             // Layout 3: [3,buttonText,costID,costNum,goodsID,goodsNum,line0,...]. Every step
             // charges the cost, but the reward is given only on the last line.
             case 3:
-                if(placeLevel+6>=list.Length){OverBtnDoing();break;}//已是最后一句话
-                desText.text=list[placeLevel+6];
-                sureBtnText.text=list[1];
-                int getGoodsID3=int.Parse(list[4]);
-                int getGoodsNum3=int.Parse(list[5]);
-                int useGoodsID3=int.Parse(list[2]);
-                int useGoodsNum3=int.Parse(list[3]);
-                if(placeLevel+6==list.Length-1){//提示得到物品最后一句
+                if(placeLevel+6>=fields.Length){OverBtnDoing();break;}//已是最后一句话
+                desText.text=fields[placeLevel+6];
+                sureBtnText.text=fields[1];
+                int getGoodsID3=int.Parse(fields[4]);
+                int getGoodsNum3=int.Parse(fields[5]);
+                int useGoodsID3=int.Parse(fields[2]);
+                int useGoodsNum3=int.Parse(fields[3]);
+                if(placeLevel+6==fields.Length-1){//提示得到物品最后一句
                     prizeText.text=UtilityFunc.GoodsName(getGoodsID3)+" +"+getGoodsNum3.ToString();
                 }
                 sureBtn.onClick.AddListener(()=>{
@@ -101,7 +101,7 @@ public class RoleDialogOC : MonoBehaviour {
                         UtilityFunc.ShowTip("物品不足！","需要 "+useGoodsNum3+" "+UtilityFunc.GoodsName(useGoodsID3),GameObject.Find("View").transform);
                     }else{
                         UtilityFunc.ChangeGoods(useGoodsID3,-useGoodsNum3);                    
-                        if(placeLevel+6==list.Length-1){//最后一句话 奖励会觉
+                        if(placeLevel+6==fields.Length-1){//最后一句话 奖励会觉
                             UtilityFunc.ChangeGoods(getGoodsID3,getGoodsNum3);                    
                         }
                         UtilityFunc.PlaceLevelAdd(placeID);
