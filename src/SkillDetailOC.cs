@@ -32,10 +32,10 @@ public class SkillDetailOC : MonoBehaviour
     {
         ids = skillID;
         level = skillLevel;
-        Skill tempSkill = FileC.instance.jsonSkillArr[skillID];
+        Skill skill = FileC.instance.jsonSkillArr[skillID];
         skillImg.sprite = Resources.Load("Images/Skill/skill" + skillID + "m", typeof(Sprite)) as Sprite;
-        nameText.text = tempSkill.name;
-        desText.text = tempSkill.des;
+        nameText.text = skill.name;
+        desText.text = skill.des;
         typeText.text = UtilityFunc.SkillType2Name(ids);
         InfoByLevel(haveUpBtn);
         closeBtn.onClick.AddListener(() =>
@@ -56,21 +56,21 @@ public class SkillDetailOC : MonoBehaviour
 
     void InfoByLevel(bool canUp)
     {
-        Skill tempSkill = FileC.instance.jsonSkillArr[ids];
+        Skill skill = FileC.instance.jsonSkillArr[ids];
         // Level-based text is rebuilt here so UpLevel can refresh it after level changes.
         preLevel.text = "此层功力:" + SkillAbility(level);
         nextLevel.text = "下层功力:" + SkillAbility(level + 1);
 
         // Poison and stun override the generic text: duration is baseNum plus one turn per three
         // levels, e.g. baseNum 2 at level 7 gives 2 + 7/3 = 4 turns (integer division).
-        if (tempSkill.fightType == SkillFightType.SkillFTDrug)
+        if (skill.fightType == SkillFightType.SkillFTDrug)
         {
-            preLevel.text = "此层功力:中毒" + (tempSkill.baseNum + level / 3) + "回合";
+            preLevel.text = "此层功力:中毒" + (skill.baseNum + level / 3) + "回合";
             nextLevel.text = "每三级升级一回合";
         }
-        if (tempSkill.fightType == SkillFightType.SkillFTSleep)
+        if (skill.fightType == SkillFightType.SkillFTSleep)
         {
-            preLevel.text = "此层功力:眩晕" + (tempSkill.baseNum + level / 3) + "回合";
+            preLevel.text = "此层功力:眩晕" + (skill.baseNum + level / 3) + "回合";
             nextLevel.text = "每三级升级一回合";
         }
 
@@ -86,85 +86,85 @@ public class SkillDetailOC : MonoBehaviour
     /// </summary>
     string SkillAbility(int skillLevel)
     {
-        string str = "对";
+        string sentence = "对";
 
-        Skill CurSkill = FileC.instance.jsonSkillArr[ids];
+        Skill skill = FileC.instance.jsonSkillArr[ids];
 
         // The "all" prefix comes before the target word, so the order of these appends matters.
-        if (CurSkill.toAll)
+        if (skill.toAll)
         {
-            str = str + "所有";
+            sentence = sentence + "所有";
         }
 
-        if (CurSkill.type == SkillType.SkillTypeHeart)
+        if (skill.type == SkillType.SkillTypeHeart)
         {
-            str += "自己";
+            sentence += "自己";
         }
         else
         {
-            str += CurSkill.toFriend ? "队友" : "敌人";
+            sentence += skill.toFriend ? "队友" : "敌人";
         }
-        int tempNum = skillLevel - 1;
+        int extraLevels = skillLevel - 1;
 
-        switch (CurSkill.fightType)
+        switch (skill.fightType)
         {
             case SkillFightType.SkillFTAddDefend:
-                str+="增加"+(CurSkill.baseNum+CurSkill.addNum*tempNum)+"% 防御.";
+                sentence+="增加"+(skill.baseNum+skill.addNum*extraLevels)+"% 防御.";
                 break;
 
             case SkillFightType.SkillFTAddHP:
-                str += "提升" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "% 气血.";
+                sentence += "提升" + (skill.baseNum + skill.addNum * extraLevels) + "% 气血.";
                 break;
 
             case SkillFightType.SkillFTAttack:
-                str += "增加" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "% 基础伤害.";
+                sentence += "增加" + (skill.baseNum + skill.addNum * extraLevels) + "% 基础伤害.";
                 break;
 
             case SkillFightType.SkillFTDrug:
-                str += "中毒" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "回合,并造成一定伤害.";
+                sentence += "中毒" + (skill.baseNum + skill.addNum * extraLevels) + "回合,并造成一定伤害.";
                 break;
 
             case SkillFightType.SkillFTReduceDefend:
-                str += "减少" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "% 防御.";
+                sentence += "减少" + (skill.baseNum + skill.addNum * extraLevels) + "% 防御.";
                 break;
 
             case SkillFightType.SkillFTShield:
-                str += "处于无敌状态" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "回合.";
+                sentence += "处于无敌状态" + (skill.baseNum + skill.addNum * extraLevels) + "回合.";
                 break;
 
             case SkillFightType.SkillFTSleep:
-                str += "眩晕" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "回合,并造成一定伤害.";
+                sentence += "眩晕" + (skill.baseNum + skill.addNum * extraLevels) + "回合,并造成一定伤害.";
                 break;
 
             case SkillFightType.SkillAddMp:
-                str += "提升" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "点内力.";
+                sentence += "提升" + (skill.baseNum + skill.addNum * extraLevels) + "点内力.";
                 break;
 
             // Special skills replace the whole sentence by skill id; any other id keeps only the
             // target prefix.
             case SkillFightType.SkillSpecial:
-                if (CurSkill.ids == 33)
+                if (skill.ids == 33)
                 {
-                    str = "对凶恶仇敌能力无限制放大，其他则平平无奇。";
+                    sentence = "对凶恶仇敌能力无限制放大，其他则平平无奇。";
                 }
-                else if (CurSkill.ids == 29)
+                else if (skill.ids == 29)
                 {
-                    str = "减少自身50%气血，减少对方50%气血。";
+                    sentence = "减少自身50%气血，减少对方50%气血。";
 
                 }
-                else if (CurSkill.ids == 39)
+                else if (skill.ids == 39)
                 {
-                    str = "破除对方所有附加效果，不管好与坏。";
+                    sentence = "破除对方所有附加效果，不管好与坏。";
                 }
                 break;
 
             case SkillFightType.SkillAddAttack:
-                str += "增加" + (CurSkill.baseNum + CurSkill.addNum * tempNum) + "%攻击力";
+                sentence += "增加" + (skill.baseNum + skill.addNum * extraLevels) + "%攻击力";
                 break;
 
                 
         }
-        return str;
+        return sentence;
     }
 
     /// <summary>
