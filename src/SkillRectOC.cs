@@ -41,9 +41,9 @@ public class SkillRectOC : MonoBehaviour, IPointerClickHandler
         // Requires an active object named "View" in the scene to parent the popup.
         Transform father = GameObject.Find("View").transform;
 
-        GameObject skillDetail = (GameObject)Resources.Load("Prefabs/SkillDetail");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/SkillDetail");
 
-        Transform detailPanel = (Transform)Instantiate(skillDetail.transform, father);
+        Transform detailPanel = Instantiate(prefab.transform, father);
 
         SkillDetailOC skillDetailOC = detailPanel.GetComponent<SkillDetailOC>();
         skillDetailOC.InitView(ids, UtilityFunc.PlayerSkillLevel(ids), true);
