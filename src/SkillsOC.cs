@@ -9,28 +9,28 @@ public class SkillsOC : MonoBehaviour
     public Transform content;
     public Text typeText;
 
-    float rectW = 470;
+    float viewportW = 470;
 
     public void InitSkillsView(SkillType skillType)
     {
         typeText.text = UtilityFunc.SkillTypeName(skillType);
-        List<DbSkill> tempList = UtilityFunc.SkillByType(skillType);
-        if (tempList == null)
+        List<DbSkill> skills = UtilityFunc.SkillByType(skillType);
+        if (skills == null)
             return;
 
         // Each tile takes 110 units plus a 10 unit margin, e.g. 6 skills give 670.
-        float rectWidth = tempList.Count * 110 + 10;//count*110+10
+        float contentWidth = skills.Count * 110 + 10;//count*110+10
         RectTransform contentRect = content.GetComponent<RectTransform>();
         
         // Content is resized only when tiles overflow the 470 viewport, and shifted by half the
         // overflow so its left edge lines up, e.g. 670 wide gives x = -100.
-        if (rectWidth > rectW)
+        if (contentWidth > viewportW)
         {
-            contentRect.anchoredPosition = new Vector2((rectW - rectWidth) / 2, 0);
-            contentRect.sizeDelta = new Vector2(rectWidth, contentRect.rect.height);
+            contentRect.anchoredPosition = new Vector2((viewportW - contentWidth) / 2, 0);
+            contentRect.sizeDelta = new Vector2(contentWidth, contentRect.rect.height);
         }
 
-         foreach (var item in tempList)
+         foreach (var item in skills)
          {
             AddSkillCells(item.ids, item.level, (SkillType)(item.type));
          }
@@ -39,8 +39,8 @@ public class SkillsOC : MonoBehaviour
 
     void AddSkillCells(int skillID,int level, SkillType skillType)
     {
-        GameObject skillCube = (GameObject)Resources.Load("Prefabs/SkillRect");
-        Transform skillRect = (Transform)Instantiate(skillCube.transform, content);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/SkillRect");
+        Transform skillRect = Instantiate(prefab.transform, content);
         SkillRectOC skillView = skillRect.GetComponent<SkillRectOC>();
         skillView.InitView(skillID);
 
