@@ -9,7 +9,6 @@ public class SkillPanelOC : MonoBehaviour
 {
     public Button runBtn;
     public Button gentleBtn;
-    static UnityEngine.Events.UnityAction eo;
     
     void Start()
     {
