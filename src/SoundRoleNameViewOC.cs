@@ -12,7 +12,7 @@ public class SoundRoleNameViewOC : MonoBehaviour
     public Button pauseBtn;
 
     float textHeight = 38;
-    float contentH = 300;
+    float viewH = 300;
 
     void Start()
     {
@@ -30,7 +30,7 @@ public class SoundRoleNameViewOC : MonoBehaviour
         float contentHeight = textHeight * (FileC.instance.jsonCVArr.Length +1);
 
         // Places the content so its top aligns with the top of the 300 high view.
-        contentRT.anchoredPosition = new Vector2(0, (contentH - contentHeight) / 2);
+        contentRT.anchoredPosition = new Vector2(0, (viewH - contentHeight) / 2);
         contentRT.sizeDelta = new Vector2(contentRT.rect.width, contentHeight);
 
         for (int i = 0; i < FileC.instance.jsonCVArr.Length; i++)
@@ -46,11 +46,11 @@ public class SoundRoleNameViewOC : MonoBehaviour
 
     void AddCVText(string roleName,string cvName,Transform parent)
     {
-        GameObject cvName0 = (GameObject)Resources.Load("Prefabs/SoundRoleName");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/SoundRoleName");
 
-        Transform cvNameText = (Transform)Instantiate(cvName0.transform,parent);
+        Transform row = Instantiate(prefab.transform,parent);
 
-        SoundRoleNameOC soundCVName = cvNameText.GetComponent<SoundRoleNameOC>();
+        SoundRoleNameOC soundCVName = row.GetComponent<SoundRoleNameOC>();
 
         soundCVName.InitView(roleName, cvName);
 
@@ -59,11 +59,11 @@ public class SoundRoleNameViewOC : MonoBehaviour
 
     void ContentMoving(float height)
     {
-       Sequence mMoving = DOTween.Sequence();
-        mMoving.AppendInterval(0.5f);
+       Sequence sequence = DOTween.Sequence();
+        sequence.AppendInterval(0.5f);
         // Scrolls over 118 seconds to the position where the bottom of the content reaches the
         // view.
-        mMoving.Append(contentRT.DOLocalMoveY((height / 2 - contentH / 2), 118, false));
+        sequence.Append(contentRT.DOLocalMoveY((height / 2 - viewH / 2), 118, false));
 
         pauseBtn.onClick.AddListener(()=>
         {
