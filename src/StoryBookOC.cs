@@ -40,19 +40,19 @@ public class StoryBookOC : MonoBehaviour
         for (int i = 0; i <= index % 7; i++)
         {
             int storyIndex = index - index % 7 + i;
-            Transform book1 = this.gameObject.transform.Find("Btn" + (i + 1));
+            Transform book = this.gameObject.transform.Find("Btn" + (i + 1));
             // The button is renamed to its story index; the click handler reads the index back
             // from that name.
-            book1.name = storyIndex.ToString();
-            Text indexText = book1.Find("Index").GetComponent<Text>();
+            book.name = storyIndex.ToString();
+            Text indexText = book.Find("Index").GetComponent<Text>();
 
             Debug.Log("storyID:" + storyIndex);
             int storyNameIndex = FileC.instance.jsonStoryArr[storyIndex].ids + 1;
             indexText.text = UtilityFunc.NumToChinese(storyNameIndex);
-            Text titleText = book1.Find("Title").GetComponent<Text>();
+            Text titleText = book.Find("Title").GetComponent<Text>();
             titleText.text = FileC.instance.jsonStoryArr[storyIndex].name;
 
-            Button btnBook = book1.GetComponent<Button>();
+            Button btnBook = book.GetComponent<Button>();
 
 
             btnBook.onClick.AddListener(()=> {
@@ -82,9 +82,9 @@ public class StoryBookOC : MonoBehaviour
     {
         Transform father = GameObject.Find("View").transform;
 
-        GameObject storyDetail = (GameObject)Resources.Load("Prefabs/StoryDetail");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/StoryDetail");
 
-        Transform detailPanel = (Transform)Instantiate(storyDetail.transform, father);
+        Transform detailPanel = Instantiate(prefab.transform, father);
 
         StoryDetailOC storyDetailOC = detailPanel.GetComponent<StoryDetailOC>();
         storyDetailOC.ids = storyIndex;
