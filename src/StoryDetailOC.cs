@@ -61,12 +61,12 @@ public class StoryDetailOC : MonoBehaviour
         if(curStory.taskType == StoryTaskType.StoryTaskTypeBtns)
         {
             // Choice stories need at least four entries in the button string.
-            string[] curArr = UtilityFunc.StringToStringArray(curStory.button);
+            string[] btnTexts = UtilityFunc.StringToStringArray(curStory.button);
 
-            selectBtn0.GetComponentInChildren<Text>().text = curArr[0];
-            selectBtn1.GetComponentInChildren<Text>().text = curArr[1];
-            selectBtn2.GetComponentInChildren<Text>().text = curArr[2];
-            selectBtn3.GetComponentInChildren<Text>().text = curArr[3];
+            selectBtn0.GetComponentInChildren<Text>().text = btnTexts[0];
+            selectBtn1.GetComponentInChildren<Text>().text = btnTexts[1];
+            selectBtn2.GetComponentInChildren<Text>().text = btnTexts[2];
+            selectBtn3.GetComponentInChildren<Text>().text = btnTexts[3];
 
 
             selectBtn0.onClick.AddListener(()=> 
@@ -115,15 +115,15 @@ public class StoryDetailOC : MonoBehaviour
 
         Transform father = GameObject.Find("View").transform;
 
-        GameObject prizeGet = (GameObject)Resources.Load("Prefabs/PrizeGet");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/PrizeGet");
 
-        Transform prizeView = (Transform)Instantiate(prizeGet.transform, father);
+        Transform prizeView = Instantiate(prefab.transform, father);
 
-        PrizeGetOC prizeDetailOC = prizeView.GetComponent<PrizeGetOC>();
+        PrizeGetOC prizeGetOC = prizeView.GetComponent<PrizeGetOC>();
 
-        prizeDetailOC.ids = ids;
+        prizeGetOC.ids = ids;
 
-        prizeDetailOC.initView();
+        prizeGetOC.initView();
         Destroy(this.gameObject);
     }
 
@@ -150,9 +150,9 @@ public class StoryDetailOC : MonoBehaviour
         { 
             // A wrong choice shows the third reply entry and still advances the story, so it
             // cannot be retried.
-            string[] tempArr = UtilityFunc.StringToStringArray(curStory.replyContent);
+            string[] replies = UtilityFunc.StringToStringArray(curStory.replyContent);
 
-            UtilityFunc.ShowTipText(UtilityFunc.StringTransform(tempArr[2]));
+            UtilityFunc.ShowTipText(UtilityFunc.StringTransform(replies[2]));
 
             PlayerPrefs.SetInt("playerStoryIndex", ids + 1);
             PlayerPrefs.Save();
@@ -167,38 +167,38 @@ public class StoryDetailOC : MonoBehaviour
     /// </summary>
     bool CanGetPrize()
     {
-        bool retureValue = false;
+        bool canGet = false;
         if (PlayerPrefs.GetInt("playerStoryIndex") == ids)
         {
-            Story curSotry = FileC.instance.jsonStoryArr[ids];
+            Story curStory = FileC.instance.jsonStoryArr[ids];
 
-            string needID = curSotry.taskNeed;
+            string needID = curStory.taskNeed;
 
-            int needNum = curSotry.taskNeedNum;
+            int needNum = curStory.taskNeedNum;
 
-            switch (curSotry.taskType)
+            switch (curStory.taskType)
             {
                 case StoryTaskType.StoryTaskTypeGoods:
 
                     if (UtilityFunc.GoodsAmount(int.Parse(needID)) >= needNum)
                     {
-                        retureValue = true;
+                        canGet = true;
                         if (ids == 76)
                             UtilityFunc.FriendStateChange(5, 0);
                     }
                     break;
                 case StoryTaskType.StoryTaskTypeFriend:
                     if (UtilityFunc.FriendLevel(int.Parse(needID)) > 0)
-                        retureValue = true;
+                        canGet = true;
                     break;
                 case StoryTaskType.StoryTaskTypePref:
                     if (PlayerPrefs.GetInt(needID) > 0)
-                        retureValue = true;
+                        canGet = true;
                     break;
                 case StoryTaskType.StoryTaskTypeFight:
                     if (UtilityFunc.PlaceLevel(int.Parse(needID)) > 0)
                     {
-                        retureValue = true;
+                        canGet = true;
                         if (ids == 92)
                             UtilityFunc.FriendStateChange(5, 0);
                     }
@@ -207,27 +207,27 @@ public class StoryDetailOC : MonoBehaviour
                 case StoryTaskType.StoryTaskTypeManyRoles:
                     // Same goods check as StoryTaskTypeGoods, but the goods are not consumed in
                     // GetPrize.
-                    if (UtilityFunc.GoodsAmount(int.Parse(needID)) >= curSotry.taskNeedNum)
+                    if (UtilityFunc.GoodsAmount(int.Parse(needID)) >= curStory.taskNeedNum)
                     {
-                        retureValue = true;
+                        canGet = true;
                     }
                     break;
                 case StoryTaskType.StoryTaskTypeMovie:
-                    retureValue = true;
+                    canGet = true;
                     break;
                    
             }
         }
 
-        return retureValue;
+        return canGet;
     }
 
     void GetPrize()
     {
-        Story curSotry = FileC.instance.jsonStoryArr[ids];
+        Story curStory = FileC.instance.jsonStoryArr[ids];
 
         // Movie stories play the ending regardless of progress and never advance the index.
-        if (curSotry.taskType == StoryTaskType.StoryTaskTypeMovie)
+        if (curStory.taskType == StoryTaskType.StoryTaskTypeMovie)
         {
             Ending();
             return;
@@ -238,12 +238,12 @@ public class StoryDetailOC : MonoBehaviour
             if (CanGetPrize())
             {
                 // Only goods tasks consume the required items, and only after the check succeeds.
-                if (curSotry.taskType == StoryTaskType.StoryTaskTypeGoods)
+                if (curStory.taskType == StoryTaskType.StoryTaskTypeGoods)
                 {
 
-                    string needID = curSotry.taskNeed;
+                    string needID = curStory.taskNeed;
 
-                    int needNum = curSotry.taskNeedNum;
+                    int needNum = curStory.taskNeedNum;
                     UtilityFunc.ChangeGoods(int.Parse(needID), -needNum);
                 }
 
