@@ -12,7 +12,7 @@ public class TenYearsOC : MonoBehaviour
     public  Image friendImg;
     public Text snText;
     public Button closeBtn;
-    string[] sayingString = new string[] {"再见了，朋友", "相遇是缘", "今天我们就要远去", "不必相送", "人生总有聚散", "唯情不变", "君子之交淡如水", "我们十年后再见！" };
+    string[] sayings = new string[] {"再见了，朋友", "相遇是缘", "今天我们就要远去", "不必相送", "人生总有聚散", "唯情不变", "君子之交淡如水", "我们十年后再见！" };
     
     void Start()
     {
@@ -24,9 +24,9 @@ public class TenYearsOC : MonoBehaviour
     {
         Moving();
 
-        GameObject downFly = (GameObject)Resources.Load("Prefabs/DownFly");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/DownFly");
 
-        Transform downFlyView = (Transform)Instantiate(downFly.transform, this.transform);
+        Transform downFlyView = Instantiate(prefab.transform, this.transform);
 
         DownFlyOC downFlyOC = downFlyView.GetComponent<DownFlyOC>();
 
@@ -49,28 +49,28 @@ public class TenYearsOC : MonoBehaviour
 
         // The close button is only activated after the last line, so the whole sequence plays
         // first.
-        Sequence soul = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
 
-        soul.Append(friendImg.DOFade(1, 2));
-        soul.AppendInterval(2);
-        soul.Append(friendImg.transform.DOMove(new Vector3(0, 0, 0), 4,false));
+        sequence.Append(friendImg.DOFade(1, 2));
+        sequence.AppendInterval(2);
+        sequence.Append(friendImg.transform.DOMove(new Vector3(0, 0, 0), 4,false));
         // Join makes the scale run together with the move, both over 4 seconds.
-        soul.Join(friendImg.transform.DOScale(new Vector3(0.25f, 0.25f, 0.25f), 4));
+        sequence.Join(friendImg.transform.DOScale(new Vector3(0.25f, 0.25f, 0.25f), 4));
 
-        for (int i = 0; i < sayingString.Length; i++)
+        for (int i = 0; i < sayings.Length; i++)
         {
             // Copied to a local so each callback keeps its own line rather than the loop variable.
-            string str = sayingString[i];
-            soul.AppendCallback(() =>
+            string line = sayings[i];
+            sequence.AppendCallback(() =>
             {
-                snText.text = str;
+                snText.text = line;
             });
-            soul.Append(snText.DOFade(1, 1));
-            soul.AppendInterval(2);
-            soul.Append(snText.DOFade(0, 1));
+            sequence.Append(snText.DOFade(1, 1));
+            sequence.AppendInterval(2);
+            sequence.Append(snText.DOFade(0, 1));
         }
 
-        soul.AppendCallback(()=>
+        sequence.AppendCallback(()=>
         {
             closeBtn.gameObject.SetActive(true);
          });
