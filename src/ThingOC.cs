@@ -30,9 +30,9 @@ public class ThingOC : MonoBehaviour
         {
             case ThingType.ThingTypeBuyGoods:
 
-                Goods tempGoods = FileC.instance.jsonGoodsArr[ids];
-                thingName = tempGoods.name;
-                thingURL = "Images/Goods/goods" + tempGoods.ids + "m";
+                Goods goods = FileC.instance.jsonGoodsArr[ids];
+                thingName = goods.name;
+                thingURL = "Images/Goods/goods" + goods.ids + "m";
                 thingBtn.onClick.AddListener(BuyThing);
                 break;
             case ThingType.ThingTypeRoleDetail:
@@ -53,10 +53,10 @@ public class ThingOC : MonoBehaviour
 
     void BuyThing()
     {
-        GameObject buyPic = (GameObject)Resources.Load("Prefabs/BuyGoods");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/BuyGoods");
 
         // Both popups are parented under the scene object named "View".
-        Transform buyView = (Transform)Instantiate(buyPic.transform, GameObject.Find("View").transform);
+        Transform buyView = Instantiate(prefab.transform, GameObject.Find("View").transform);
 
         BuyGoodsOC buyGoodsOC = buyView.GetComponent<BuyGoodsOC>();
 
@@ -65,9 +65,9 @@ public class ThingOC : MonoBehaviour
 
     void ShowRoleDetail()
     {
-        GameObject roleInfo = (GameObject)Resources.Load("Prefabs/RoleDetail");
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/RoleDetail");
 
-        Transform roleView = (Transform)Instantiate(roleInfo.transform, GameObject.Find("View").transform);
+        Transform roleView = Instantiate(prefab.transform, GameObject.Find("View").transform);
 
         RoleDetailOC roleDetailOC = roleView.GetComponent<RoleDetailOC>();
 
