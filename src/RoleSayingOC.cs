@@ -16,8 +16,8 @@ public class RoleSayingOC : MonoBehaviour {
         string[] sayingArr=UtilityFunc.StringToStringArray( role.saying);
         // The int overload of Range excludes the maximum, so every index is valid. An empty list
         // would throw.
-        int r=Random.Range(0,sayingArr.Length);
-        sayingText.text=sayingArr[r];
+        int sayingIndex=Random.Range(0,sayingArr.Length);
+        sayingText.text=sayingArr[sayingIndex];
         
         //CV说话
         UtilityFunc.PlayRoleSayingSound(roleID);
