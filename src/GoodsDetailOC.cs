@@ -46,8 +46,8 @@ public class GoodsDetailOC : MonoBehaviour
 			useBtn.gameObject.SetActive (false);
 			useAllBtn.gameObject.SetActive (false);
 		}
-		// Type 0 stays sellable even when its listed price is 0.
-		if (gds.price > 0 || (int)gds.type == 0) {
+		// Equipment (type 0) stays sellable even when its listed price is 0.
+		if (gds.price > 0 || gds.type == GoodsType.GoodsTypeEquip) {
 			sellBtn.onClick.AddListener (() => {
 				SureSellGoods (false);
 			});
@@ -68,20 +68,20 @@ public class GoodsDetailOC : MonoBehaviour
 		Goods gds = FileC.instance.jsonGoodsArr [ids];
 		// Selling all uses the current held amount, so the payout and the stock decrease use the
 		// same count.
-		int num = isAll ? UtilityFunc.GoodsAmount (ids) : 1;
+		int amount = isAll ? UtilityFunc.GoodsAmount (ids) : 1;
 		int unitPrice = UtilityFunc.GoodsSellPrice (ids);
 		if (gds.priceType == PriceType.PriceTypeMoney)
-			UtilityFunc.ChangePointGoods (PointGoodsType.PointGoodsMoney, num * unitPrice);
+			UtilityFunc.ChangePointGoods (PointGoodsType.PointGoodsMoney, amount * unitPrice);
 		if (gds.priceType == PriceType.PriceTypeGold)
-			UtilityFunc.ChangePointGoods (PointGoodsType.PointGoodsGold, num * unitPrice);
-		UtilityFunc.ChangeGoods(ids, -num);
-		UtilityFunc.ShowTipText(UtilityFunc.GoodsPriceTypeName(ids) + " +"+(num * unitPrice));
+			UtilityFunc.ChangePointGoods (PointGoodsType.PointGoodsGold, amount * unitPrice);
+		UtilityFunc.ChangeGoods(ids, -amount);
+		UtilityFunc.ShowTipText(UtilityFunc.GoodsPriceTypeName(ids) + " +"+(amount * unitPrice));
 		UtilityFunc.ClearAddThing ();
 	}
 
 	private void UseGoods(bool isAll) {
 		Goods gds = FileC.instance.jsonGoodsArr [ids];
-		int num = isAll ? UtilityFunc.GoodsAmount (ids) : 1;
+		int amount = isAll ? UtilityFunc.GoodsAmount (ids) : 1;
 		if (gds.type == GoodsType.GoodsTypeBook) {
 			int skillID = gds.attack;
 			if (UtilityFunc.PlayerSkillLevel (skillID) == 0) {
@@ -98,22 +98,22 @@ public class GoodsDetailOC : MonoBehaviour
 				}
 			}
 		} else if (gds.type == GoodsType.GoodsTypeUtility && gds.type2 == 1) {
-			UtilityFunc.AddBodyExp(num * gds.attack);
-			UtilityFunc.ShowTipText ("体质+" + (num * gds.attack));
+			UtilityFunc.AddBodyExp(amount * gds.attack);
+			UtilityFunc.ShowTipText ("体质+" + (amount * gds.attack));
 		}
 		// The used count is removed even for a book whose skill is already learnt.
-		UtilityFunc.ChangeGoods(ids, -num);
+		UtilityFunc.ChangeGoods(ids, -amount);
 		UtilityFunc.ClearAddThing ();
 	}
 
 	private void SureSellGoods(bool isAll) {
 		Goods gds = FileC.instance.jsonGoodsArr [ids];
-		int num = UtilityFunc.GoodsSellPrice (ids) * (isAll ? UtilityFunc.GoodsAmount (ids) : 1);
+		int totalPrice = UtilityFunc.GoodsSellPrice (ids) * (isAll ? UtilityFunc.GoodsAmount (ids) : 1);
 		string priceStr = "铜钱" ;
 		if (gds.priceType == PriceType.PriceTypeGold) {
 			priceStr = "元宝";
 		}
-		UtilityFunc.SureTip(GameObject.Find("View").transform,"确定卖出" + (isAll ? "全部" : "一个")+ gds.name + "?","卖出可得 " + num.ToString() + priceStr,() => {
+		UtilityFunc.SureTip(GameObject.Find("View").transform,"确定卖出" + (isAll ? "全部" : "一个")+ gds.name + "?","卖出可得 " + totalPrice.ToString() + priceStr,() => {
 			SellGoods(isAll);
 		});
 	}
