@@ -154,8 +154,8 @@ public class FriendsSC : MonoBehaviour {
 	}
 
 	void AddRestFriends() {
-		int[] intList = UtilityFunc.FriendsNotInTeam();
-		if (intList == null) {
+		int[] restRoleIDs = UtilityFunc.FriendsNotInTeam();
+		if (restRoleIDs == null) {
 			return;
 		}
 		GameObject friendsViewObj = GameObject.Find(friendsRectPath);
@@ -163,7 +163,7 @@ public class FriendsSC : MonoBehaviour {
 		float svw = rect.rect.width;
 		float rbw = svw/4;
 		// Rows are rounded up, so 9 companions need 3 rows of height rbw.
-		float svh = (intList.Length/4+(intList.Length%4 == 0 ? 0 : 1))*rbw;
+		float svh = (restRoleIDs.Length/4+(restRoleIDs.Length%4 == 0 ? 0 : 1))*rbw;
 		if(svh > friendsSVH) {
 			// The rect grows about its centre, so shifting it down by half the extra height keeps
 			// the first row at the top. It only resizes when the content is taller than the 512
@@ -172,10 +172,10 @@ public class FriendsSC : MonoBehaviour {
 			rect.sizeDelta = new Vector2(svw, svh);
 		}
 
-		for (int i = 0; i < intList.Length;i ++) {
+		for (int i = 0; i < restRoleIDs.Length;i ++) {
 			// Rest companions get team point 0, which is the value that marks them as outside the
 			// team.
-			InitRole(intList[i], friendsViewObj.transform, RestPositionByIndex(i), 0);
+			InitRole(restRoleIDs[i], friendsViewObj.transform, RestPositionByIndex(i), 0);
 		}
 	}
 
