@@ -246,8 +246,8 @@ public class FRoleOC : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHand
 				//有人交换(就是先交换，再设置友方位置)
 				UtilityFunc.PutRoleToTeam (toPointRoleID, fromPoint);
 				GameObject teamContent = GameObject.Find (teamViewPath);
-				FRoleOC[] teamFurry = teamContent.GetComponentsInChildren<FRoleOC> ();
-				foreach (var fRole in teamFurry) {
+				FRoleOC[] teamRoles = teamContent.GetComponentsInChildren<FRoleOC> ();
+				foreach (var fRole in teamRoles) {
 					if (fRole.ids == toPointRoleID) {
 						fRole.inTeamPoint = fromPoint;
 						if (fromPoint == 0)
