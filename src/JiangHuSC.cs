@@ -58,8 +58,6 @@ public class JiangHuSC : MonoBehaviour {
 			svHeight = contentH;
 		}
 
-		RectTransform svRect = sv.GetComponent<RectTransform>();
-
 		// The loop stops at index 15, so at most 16 chapters are shown, even though the content
 		// height above is not capped.
 		for (int i = 0; i <= txdyChapter && i <= 15; i ++) {
