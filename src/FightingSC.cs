@@ -162,7 +162,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         float x = 0;
         float y = 0;
         // Gives row 0 for positions 1 to 5 and row 1 for positions 6 to 10.
-        int drumHeapY = (standPoint-1)/5;           //第几排
+        int row = (standPoint-1)/5;           //第几排
 		float moveY = 50;							//排间间隔
         
         if (standPoint == 2 || standPoint == 7)
@@ -185,7 +185,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         // Example: with a screen width of 1000, pedestalW is 200. Position 7 is in row 1, so x =
         // -200 and y = 206 + 100 + 50 = 356. The result is (-2, 3.56) for an enemy and (-2, -3.56)
         // for a player. Dividing by 100 turns the pixel-like values into world units.
-        y = (206+ 100*drumHeapY+ moveY*drumHeapY);
+        y = (206+ 100*row+ moveY*row);
         if (!isEnemy)
         {
             y = -y;
@@ -332,20 +332,20 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
     void StartFighting()              //开始对战
     {
-        int attackRoleAvoid = 0;
-        int defenderRoleAvoid = 0;
+        int playersAvoid = 0;
+        int enemiesAvoid = 0;
         for (int a=0;a< playersList.Count; a++)
         {
-            attackRoleAvoid += playersList[a].avoid;
+            playersAvoid += playersList[a].avoid;
         }
         for (int a = 0; a < enemiesList.Count; a++)
         {
-            defenderRoleAvoid += enemiesList[a].avoid;
+            enemiesAvoid += enemiesList[a].avoid;
         }
 
         // Compares the average avoid of each team using integer division. On a tie the player team
         // goes first.
-        bool isPlayerTeamFirst = attackRoleAvoid / playersList.Count >= defenderRoleAvoid / enemiesList.Count;
+        bool isPlayerTeamFirst = playersAvoid / playersList.Count >= enemiesAvoid / enemiesList.Count;
         if (isPlayerTeamFirst)
         {
             Debug.Log("我方先手");
@@ -536,9 +536,9 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         // fourth is never offered.
         for (int i = 0; i < 4 && i < skills.Length; i++)
         {
-            int j = i + 2;
+            int btnNumber = i + 2;
             int skillID = skills[i];
-            Transform btnSkill = skillPanel.Find("Skills/Btn" + j);
+            Transform btnSkill = skillPanel.Find("Skills/Btn" + btnNumber);
             btnSkill.gameObject.SetActive(true);
             // The button name stores the skill ID. The click handler parses it back, so renaming
             // the button would break the skill it triggers.
@@ -634,7 +634,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
     void NextRound(bool isEnemy,int preStandPosition)       //轮到下一个回合
     {
         bool hasGet = false;
-        int nextRoundPosition = 0;
+        int nextRoleIndex = 0;
 
         Debug.Log("Next round：" + fightRound);
 
@@ -660,7 +660,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
                 }
                 else
                 {
-                    nextRoundPosition = i;
+                    nextRoleIndex = i;
                     hasGet = true;
                     break;
                 }
@@ -671,11 +671,11 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         {
             if (isEnemy)
             {
-                EnemiesRound(nextRoundPosition);
+                EnemiesRound(nextRoleIndex);
             }
             else
             {
-                PlayersRound(nextRoundPosition);
+                PlayersRound(nextRoleIndex);
             }
         }
         else
@@ -920,29 +920,29 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         int bigPTGoodsID = UnityEngine.Random.Range(0, 2) == 0 ? 51 : 52;
 
         // Gives a luck-based chance of one item. Example: with luck 20, rolls 1 to 19 win.
-        int randomRate = UnityEngine.Random.Range(1, 100) < luck ? 1 : 0;
+        int bigPTGoodsAmount = UnityEngine.Random.Range(1, 100) < luck ? 1 : 0;
 
         // The checks run from the smallest period to the largest, so the largest matching period
         // sets the amount. For example, round 100 gives 5 items, not 1 or 2.
         if (round % 3 == 0)
         {
-            randomRate = 1;
+            bigPTGoodsAmount = 1;
         }
         if (round % 10 == 0)
         {
-            randomRate = 2;
+            bigPTGoodsAmount = 2;
         }
         if (round % 50 == 0)
         {
-            randomRate = 3;
+            bigPTGoodsAmount = 3;
         }
         if (round % 100 == 0)
         {
-            randomRate = 5;
+            bigPTGoodsAmount = 5;
         }
-        if (randomRate > 0)
+        if (bigPTGoodsAmount > 0)
         {
-            fightResultOC.AddGoods(bigPTGoodsID, randomRate);
+            fightResultOC.AddGoods(bigPTGoodsID, bigPTGoodsAmount);
         }
 
         Debug.Log("8");
@@ -1029,8 +1029,8 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         if (PlayerPrefs.GetInt("fightsayingopen") == 0 
             && UnityEngine.Random.Range(0, 4) == 0 && attackRole.type == RoleType.RoleTyeEnemy)
         {
-            GameObject rolePre = (GameObject)Resources.Load("Prefabs/RoleSaying");
-            Transform roleSaying = Instantiate<Transform>(rolePre.transform, 
+            GameObject sayingPrefab = (GameObject)Resources.Load("Prefabs/RoleSaying");
+            Transform roleSaying = Instantiate<Transform>(sayingPrefab.transform, 
                                    attackRole.gameObject.transform.position,Quaternion.identity, GameObject.Find("View").transform);
             RoleSayingOC rolesayingOC = roleSaying.GetComponent<RoleSayingOC>();
             rolesayingOC.InitView(attackRole.ids);
@@ -1044,11 +1044,11 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
     /// </summary>
     void NormalAttack()
     {
-        int defenderHP = HPChangeByNormal(attackRole, defendRole);
+        int damage = HPChangeByNormal(attackRole, defendRole);
 
         float x = defendRole.transform.position.x;
         float y = defendRole.transform.position.y;
-        ShowRoleTip("-" + defenderHP,Color.red, new Vector3(x, y));
+        ShowRoleTip("-" + damage,Color.red, new Vector3(x, y));
 
         AttackSaying();
         HpChangeByPassive(false);
@@ -1058,7 +1058,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         skilledRoles.Add(defendRole);
         AnimationOfSkill(skillID, skilledRoles);
 
-        defendRole.Hp -= defenderHP;
+        defendRole.Hp -= damage;
 
         PlayAttackSound(-1);
 
@@ -1250,8 +1250,8 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
                 List<RoleState> roles = new List<RoleState>();
                 roles.Add(playersList[i]);
-                GameObject rolePre = (GameObject)Resources.Load("Prefabs/RoleChoose");
-                Transform roleBtnTrans = Instantiate<Transform>(rolePre.transform,
+                GameObject choosePrefab = (GameObject)Resources.Load("Prefabs/RoleChoose");
+                Transform roleBtnTrans = Instantiate<Transform>(choosePrefab.transform,
                                          new Vector3(playersList[i].transform.position.x, playersList[i].transform.position.y),
                                          Quaternion.identity, bgTrans);
                 RoleChooseOC roleChooseOC = roleBtnTrans.GetComponent<RoleChooseOC>();
@@ -1515,10 +1515,10 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             Skill skillCur = FileC.instance.jsonSkillArr[skillID];
             int skillLevel = SkillLevel(skillID);
 
-            int defenderHP = HPChangeByNormal(attackRole, skilledRole);
+            int baseDamage = HPChangeByNormal(attackRole, skilledRole);
             // Example: base damage 160, baseNum 50, addNum 10 and skill level 3 give 160 * 170 /
             // 100 = 272. With a bonus of 1.1 the total is 299.
-            int skillHP = (int)(defenderHP * (100f + skillCur.baseNum + skillCur.addNum * (skillLevel - 1)) / 100f);
+            int skillHP = (int)(baseDamage * (100f + skillCur.baseNum + skillCur.addNum * (skillLevel - 1)) / 100f);
             int totalHP = (int)(skillHP * SkillExtraAddPercent(skillID));
             float x = skilledRole.transform.position.x;
             float y = skilledRole.transform.position.y;
@@ -1564,10 +1564,10 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             // This is the share of defend that is kept, not the share removed; level and bonus
             // remove more. Example: baseNum 20, addNum 5 and level 3 give 70, so a defend of 50
             // becomes 35. The tip shows 70%.
-            float defend = 100 - (skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
+            float defendPercent = 100 - (skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
             // The value is multiplied into the current defend, so repeated casts stack.
-            skilledRole.defend = (int)(defend / 100 * skilledRole.defend);
-            ShowRoleTip("减防" + (int)defend + "%", Color.red, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
+            skilledRole.defend = (int)(defendPercent / 100 * skilledRole.defend);
+            ShowRoleTip("减防" + (int)defendPercent + "%", Color.red, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
             skilledRole.AddState(AddStateType.AddStateTypeReduceDefend, 1);
         }
     }
@@ -1582,9 +1582,9 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
             // As with defend, this is the share kept. Example: 80 means an attack of 100 becomes
             // 80.
-            float attack = 100 - (skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
-            skilledRole.attack = (int)(attack / 100 * skilledRole.attack);
-            ShowRoleTip("减攻" + (int)attack + "%", Color.red, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
+            float attackPercent = 100 - (skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
+            skilledRole.attack = (int)(attackPercent / 100 * skilledRole.attack);
+            ShowRoleTip("减攻" + (int)attackPercent + "%", Color.red, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
             skilledRole.AddState(AddStateType.AddStateTypeReduceAttack, 1);
         }
     }
@@ -1624,9 +1624,9 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
             // Example: baseNum 20, addNum 5 and level 3 give 130, so a defend of 50 becomes 65.
             // The result stacks with earlier changes.
-            float defend = (100 + skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
-            skilledRole.defend = (int)(defend / 100 * skilledRole.defend);
-            ShowRoleTip("加防" + (int)defend + "%", Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
+            float defendPercent = (100 + skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
+            skilledRole.defend = (int)(defendPercent / 100 * skilledRole.defend);
+            ShowRoleTip("加防" + (int)defendPercent + "%", Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
             skilledRole.AddState(AddStateType.AddStateTypeAddDefend, 1);
         }
     }
@@ -1639,9 +1639,9 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             Skill skillCur = FileC.instance.jsonSkillArr[skillID];
             int skillLevel = SkillLevel(skillID);
 
-            float attack = (100 + skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
-            skilledRole.attack = (int)(attack / 100 * skilledRole.attack);
-            ShowRoleTip("加攻" + (int)attack + "%", Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
+            float attackPercent = (100 + skillCur.baseNum + (skillLevel - 1) * skillCur.addNum) * SkillExtraAddPercent(skillID);
+            skilledRole.attack = (int)(attackPercent / 100 * skilledRole.attack);
+            ShowRoleTip("加攻" + (int)attackPercent + "%", Color.green, new Vector3(skilledRole.transform.position.x, skilledRole.transform.position.y));
             skilledRole.AddState(AddStateType.AddStateTypeAddAttack, 1);
         }
     }
@@ -1692,21 +1692,21 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
     void AnimationOfSkill(int skillID, List<RoleState> beSkilledRoles)        //动画效果
     {
-        Vector3 defPosition = attackRole.gameObject.transform.position;
+        Vector3 attackerPosition = attackRole.gameObject.transform.position;
         // Gives a small hop toward the opponent's side. Enemies move down and players move up.
         float moveLength = attackRole.type == RoleType.RoleTyeEnemy ? (-0.05f) : (0.05f);
 
-        GifType gifFirst = skillID < 0 ? GifType.GifTypeSkillToEnemy
+        GifType gifType = skillID < 0 ? GifType.GifTypeSkillToEnemy
              : ( (FileC.instance.jsonSkillArr[skillID].toFriend ? GifType.GifTypeSkillToMate : GifType.GifTypeSkillToEnemy) );
         for (int a = 0; a < beSkilledRoles.Count; a++)
         {
             Vector3 attackedPosition = beSkilledRoles[a].gameObject.transform.position;
 
-            GifImage(gifFirst, attackedPosition, fightPlaceTrans, skillID);
+            GifImage(gifType, attackedPosition, fightPlaceTrans, skillID);
 
             beSkilledRoles[a].gameObject.transform.DOPath(new[] { new Vector3(attackedPosition.x, attackedPosition.y + moveLength), attackedPosition }, 0.5f);
         }
-        attackRole.gameObject.transform.DOPath(new[] { new Vector3(defPosition.x, defPosition.y + moveLength), defPosition }, 0.5f);
+        attackRole.gameObject.transform.DOPath(new[] { new Vector3(attackerPosition.x, attackerPosition.y + moveLength), attackerPosition }, 0.5f);
 
         ShowSkillName(skillID);
     }
@@ -1730,7 +1730,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         GifTypeSkillToMate,             //技能作用于队友
     }
 
-    void GifImage(GifType type,Vector3 position,Transform parent,int preIndex = 0)       //展示技能gif图
+    void GifImage(GifType type,Vector3 position,Transform parent,int skillID = 0)       //展示技能gif图
     {
         GameObject gifImagePre = (GameObject)Resources.Load("Prefabs/GifImage");
         Transform gifImage = Instantiate<Transform>(gifImagePre.transform, position, Quaternion.identity, parent);
@@ -1780,8 +1780,8 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         // Pop-up texts are placed under the View object, not under the battle place. This keeps
         // them out of the battle place that DeleteAllChildren clears.
         Transform viewTrans = GameObject.Find("View").transform;
-        GameObject rolePre = (GameObject)Resources.Load("Prefabs/RoleAddText");
-        Transform roleAddText = Instantiate<Transform>(rolePre.transform, position, Quaternion.identity, viewTrans);
+        GameObject addTextPrefab = (GameObject)Resources.Load("Prefabs/RoleAddText");
+        Transform roleAddText = Instantiate<Transform>(addTextPrefab.transform, position, Quaternion.identity, viewTrans);
         RoleAddTextOC roleAddTextOC = roleAddText.GetComponent<RoleAddTextOC>();
         roleAddTextOC.initView(tipString, wordsColor);
     }
