@@ -1125,7 +1125,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         float N1 = 20.0f;                 //经验值
         float m = 2.0f;                   //经验值
         // Divides by the defender's defend, a defend of 0 counting as 1.
-        float N2 = (float)N1 * attackerAttack / (defenderDefend > 0 ? defenderDefend : 1);                  //这个部分是说，穿越防御力差距所发生的战斗伤害
+        float N2 = N1 * attackerAttack / (defenderDefend > 0 ? defenderDefend : 1);                  //这个部分是说，穿越防御力差距所发生的战斗伤害
         float N3 = 0.0f;
         if (attackerAttack > defenderDefend)
         {
@@ -1436,7 +1436,6 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
             return extraAddPercent;
         }
 
-        Skill curSkill = FileC.instance.jsonSkillArr[skillID];
         int playerBodyLevel = PlayerPrefs.GetInt("playerbodyLevel");
         int playerBodyType = PlayerPrefs.GetInt("playerbodyType");        
 
@@ -1448,8 +1447,6 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
 
     void SkillSpecial(int skillID, List<RoleState> skilledRoles)            //特殊技能
     {
-        Skill skillCur = FileC.instance.jsonSkillArr[skillID];
-
         // The caster loses half of its full HP once per cast, before the targets are hit.
         if (skillID == 29)          //小郭芙蓉自毁技能
         {
@@ -1459,7 +1456,7 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         for (int a = 0; a < skilledRoles.Count; a++)
         {
             RoleState skilledRole = skilledRoles[a];
-            int skillLevel = SkillLevel(skillID);
+            SkillLevel(skillID);
             float x = skilledRole.transform.position.x;
             float y = skilledRole.transform.position.y;
 
