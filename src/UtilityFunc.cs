@@ -84,23 +84,23 @@ public class UtilityFunc : MonoBehaviour
 		// Split on '#' keeps the text pieces between the markers. A piece that exactly equals a
 		// keyword is replaced. For example, "#name#你好" becomes the player name followed by 你好. Any
 		// other piece, including a misspelled keyword, is copied unchanged.
-		string[] arr = oldString.Split ('#');
+		string[] pieces = oldString.Split ('#');
 		string newString = string.Empty;
 
-		for (int i = 0; i < arr.Length; i++) {
-			if (arr [i] == "sex") {
+		for (int i = 0; i < pieces.Length; i++) {
+			if (pieces [i] == "sex") {
 				// playersex 0 picks the male wording. Any other value picks the female wording.
-				arr [i] = PlayerPrefs.GetInt ("playersex") == 0 ? "少侠" : "女侠";
-			} else if (arr [i] == "xiaozi") {
-				arr [i] = PlayerPrefs.GetInt ("playersex") == 0 ? "小子" : "小丫头片子";
-			} else if (arr [i] == "name") {
-				arr [i] = PlayerPrefs.GetString ("playername");
-			} else if (arr [i] == "couple") {
-				arr [i] = PlayerPrefs.GetInt ("playersex") == 0 ? "小姑娘" : "小伙子";
-			} else if (arr [i] == "xiaobai") {
-				arr [i] = PlayerPrefs.GetString ("playerxiaobainame");
+				pieces [i] = PlayerPrefs.GetInt ("playersex") == 0 ? "少侠" : "女侠";
+			} else if (pieces [i] == "xiaozi") {
+				pieces [i] = PlayerPrefs.GetInt ("playersex") == 0 ? "小子" : "小丫头片子";
+			} else if (pieces [i] == "name") {
+				pieces [i] = PlayerPrefs.GetString ("playername");
+			} else if (pieces [i] == "couple") {
+				pieces [i] = PlayerPrefs.GetInt ("playersex") == 0 ? "小姑娘" : "小伙子";
+			} else if (pieces [i] == "xiaobai") {
+				pieces [i] = PlayerPrefs.GetString ("playerxiaobainame");
 			}
-			newString += arr [i];
+			newString += pieces [i];
 		}
 			
 		return newString;
@@ -433,9 +433,9 @@ public class UtilityFunc : MonoBehaviour
 		// The list separator is the full-width comma '，', which IntArrayToString also writes.
 		// Every piece must parse as an int, or int.Parse throws. "null" or an empty string gives
 		// null.
-		string[] arr = stringValue.Split ('，');
-		for (int i = 0; i < arr.Length; i++) {
-			intList.Add (int.Parse (arr [i]));
+		string[] pieces = stringValue.Split ('，');
+		for (int i = 0; i < pieces.Length; i++) {
+			intList.Add (int.Parse (pieces [i]));
 		}
 		return intList.ToArray ();
 	}
@@ -451,8 +451,8 @@ public class UtilityFunc : MonoBehaviour
 			return null;
 		}
 		// Items are split on the full-width semicolon '；'.
-		string[] arr = stringValue.Split ('；');
-		return arr;
+		string[] items = stringValue.Split ('；');
+		return items;
 	}
 		
 	/// <summary>
@@ -463,9 +463,9 @@ public class UtilityFunc : MonoBehaviour
 	{
 		// Width is scaled to a fixed height of 1024. For example, a 1920 by 1080 screen gives 1024
 		// * 1920 / 1080, about 1820.
-		float height = Screen.width;
-		float width = Screen.height;
-		float endX = 1024 * height / width;
+		float screenW = Screen.width;
+		float screenH = Screen.height;
+		float endX = 1024 * screenW / screenH;
 		return endX;
 	}
 	#endregion
@@ -1154,8 +1154,8 @@ public class UtilityFunc : MonoBehaviour
 	{
 		// Relation tiers change every 10 companion levels. For example, level 37 uses
 		// jsonRelativeArr[3], which must have enough entries for the highest level.
-		int returnInt = level / 10;
-		return returnInt;
+		int relativeLevel = level / 10;
+		return relativeLevel;
 	}
 
 	/// <summary>
@@ -1222,7 +1222,7 @@ public class UtilityFunc : MonoBehaviour
 		List<int> skillList = new List<int> ();
 		Role roleOC = FileC.instance.jsonRoleArr [friendID];
 		int[] skillArr = StringToIntArray (roleOC.skillList);
-		int roleLevel = FriendLevel (friendID);
+		FriendLevel (friendID);
 		// The first two skills are always unlocked. Later ones appear only when the companion's
 		// state is 10. skillList must hold at least one id.
 		skillList.Add (skillArr [0]);
@@ -1349,21 +1349,21 @@ public class UtilityFunc : MonoBehaviour
 	/// <returns>The not in team.</returns>
 	public static int[] FriendsNotInTeam ()
 	{
-		int[] arr = null;
+		int[] friendIDs = null;
 		DbAccess db = new DbAccess (PreDbPathName ());
 		// teamPoint 0 means the companion is not placed. The method returns null, not an empty
 		// array, when every companion is placed.
 		SqliteDataReader reader = db.SelectWhere ("friend", new string[]{ "ids" }, new string[]{ "teamPoint" }, new string[]{ "=" }, new string[]{ "0" });
 		List<int> idList = new List<int> ();
 		while (reader.Read ()) {	
-			int name = reader.GetInt32 (reader.GetOrdinal ("ids"));						
-			idList.Add (name);
+			int friendID = reader.GetInt32 (reader.GetOrdinal ("ids"));						
+			idList.Add (friendID);
 		}
 		if (idList.Count != 0) {
-			arr = idList.ToArray ();
+			friendIDs = idList.ToArray ();
 		}
 		db.CloseSqlConnection ();
-		return arr;
+		return friendIDs;
 	}
 	/// <summary>
 	/// 根据性别获得伙伴列表
@@ -1379,14 +1379,14 @@ public class UtilityFunc : MonoBehaviour
 		SqliteDataReader reader = db.SelectWhere ("friend",null,
 			new string[]{ "level" }, new string[]{ ">" }, new string[]{ "0" });
 		while (reader.Read ()) {	
-			int name = reader.GetInt32 (reader.GetOrdinal ("ids"));	
-			Role roleOC = FileC.instance.jsonRoleArr [name];
+			int friendID = reader.GetInt32 (reader.GetOrdinal ("ids"));	
+			Role roleOC = FileC.instance.jsonRoleArr [friendID];
 			if (roleOC.sex == sex) {
 				if (dbFriendList == null) {
 					dbFriendList = new List<DbFriend> ();
 				}
 				DbFriend oneFriend = new DbFriend ();
-				oneFriend.ids = name;
+				oneFriend.ids = friendID;
 				oneFriend.teamPoint = reader.GetInt32 (reader.GetOrdinal ("teamPoint"));
 				oneFriend.level = reader.GetInt32 (reader.GetOrdinal ("level"));
 				oneFriend.state = reader.GetInt32 (reader.GetOrdinal ("state"));
@@ -1469,23 +1469,23 @@ public class UtilityFunc : MonoBehaviour
 	{
 		bool getIn = true;
 		DbAccess db = new DbAccess (PreDbPathName ());
-		int newNum = 0;
+		int newLevel = 0;
 		SqliteDataReader reader = db.SelectWhere ("place",null,
 			                          new string[]{ "ids" }, new string[]{ "=" }, new string[]{ placeID.ToString () });
 		// The first visit inserts the place with level 1. Later visits add 1 to the stored level.
 		if (reader.Read ()) {
 			Debug.Log ("已经拥有！");
-			newNum = reader.GetInt32 (reader.GetOrdinal ("level")) + 1;
-			if (newNum >= 0) {
-				db.UpdateInto ("place", new string[]{ "level" }, new string[]{ newNum.ToString () }, "ids", placeID.ToString ());
+			newLevel = reader.GetInt32 (reader.GetOrdinal ("level")) + 1;
+			if (newLevel >= 0) {
+				db.UpdateInto ("place", new string[]{ "level" }, new string[]{ newLevel.ToString () }, "ids", placeID.ToString ());
 			} else {
 				getIn = false;
 			}
 		} else {
 			Debug.Log ("xinzeng！");
-			int oneNum = 1;
-			if (newNum >= 0) {
-				db.InsertInto ("place", new string[]{ placeID.ToString (), oneNum.ToString () });
+			int firstLevel = 1;
+			if (newLevel >= 0) {
+				db.InsertInto ("place", new string[]{ placeID.ToString (), firstLevel.ToString () });
 			} else {
 				getIn = false;
 			}
@@ -1515,14 +1515,14 @@ public class UtilityFunc : MonoBehaviour
 	public static int EnemySkillLevel (int enemyID, int skillID)
 	{
 		int level = 0;
-		int levelAmount = 10;
-		int levelLimit = 9;
+		int maxLevel = 10;
+		int levelStep = 9;
 		Role roleOC = FileC.instance.jsonRoleArr [enemyID];
 		// An enemy's skill level is role level / 9 + 1, capped at 10. For example, a level 40
 		// enemy has level 5 skills, and level 81 or above gives 10.
-		level = roleOC.level / levelLimit + 1;
-		if (level > levelAmount) {
-			level = levelAmount;
+		level = roleOC.level / levelStep + 1;
+		if (level > maxLevel) {
+			level = maxLevel;
 		}
 		return level;
 	}
@@ -1561,8 +1561,8 @@ public class UtilityFunc : MonoBehaviour
 		SqliteDataReader reader = db.SelectWhere ("skill", null, new string[]{ "ids" }, new string[]{ "=" }, new string[]{ SkillID.ToString () });
 		Skill skillOC = FileC.instance.jsonSkillArr [SkillID];
 		if (reader.Read ()) {
-			int SkillNum = reader.GetInt32 (reader.GetOrdinal ("level")) + 1;
-			db.UpdateWhere ("skill", new string[]{ "level" }, new string[]{ SkillNum.ToString () }, new string[]{ "ids" }, new string[]{ "=" }, new string[]{ SkillID.ToString () });
+			int newLevel = reader.GetInt32 (reader.GetOrdinal ("level")) + 1;
+			db.UpdateWhere ("skill", new string[]{ "level" }, new string[]{ newLevel.ToString () }, new string[]{ "ids" }, new string[]{ "=" }, new string[]{ SkillID.ToString () });
 		} else {
 			int skillType = (int)skillOC.type;
 			int skillType2 = (int)skillOC.type2;
@@ -1587,10 +1587,10 @@ public class UtilityFunc : MonoBehaviour
 	{
 		List<DbSkill> dbSkillList = null;
 		DbAccess db = new DbAccess (PreDbPathName ());
-		int skillType = 2;
-		// Usable skills are those not of type 2 and not currently equipped (use 0), ordered by
-		// star.
-		SqliteDataReader reader = db.SelectWhereByOrder ("skill", new string[]{ "type", "use"}, new string[]{ "!=", "="}, new string[]{ skillType.ToString (), "0"}, new string[]{ "star"}, false);
+		int heartType = 2;
+		// Usable skills are those that are not Heart skills (type 2) and not currently equipped
+		// (use 0), ordered by star.
+		SqliteDataReader reader = db.SelectWhereByOrder ("skill", new string[]{ "type", "use"}, new string[]{ "!=", "="}, new string[]{ heartType.ToString (), "0"}, new string[]{ "star"}, false);
 		while (reader.Read ()) {
 			if (dbSkillList == null) {
 				dbSkillList = new List<DbSkill> ();
@@ -1613,23 +1613,23 @@ public class UtilityFunc : MonoBehaviour
 	/// <returns>The using.</returns>
 	public static int[] SkillUsing ()
 	{
-		int[] arr = null;
-		List<int> intList = null;
+		int[] skillIDs = null;
+		List<int> skillIDList = null;
 		DbAccess db = new DbAccess (PreDbPathName ());
 		// Equipped skills have use 1. Returns null when none are equipped.
 		SqliteDataReader reader = db.SelectWhereByOrder ("skill",new string[]{ "use"}, new string[]{ "="}, new string[]{ "1"}, new string[]{ "star"}, false);
 		while (reader.Read ()) {
-			if (intList == null) {
-				intList = new List<int> ();
+			if (skillIDList == null) {
+				skillIDList = new List<int> ();
 			}
 			int skillID = reader.GetInt32 (reader.GetOrdinal ("ids"));
-			intList.Add (skillID);
+			skillIDList.Add (skillID);
 		}
-		if (intList != null) {
-			arr = intList.ToArray ();
+		if (skillIDList != null) {
+			skillIDs = skillIDList.ToArray ();
 		}
 		db.CloseSqlConnection ();
-		return arr;
+		return skillIDs;
 	}
 
 	/// <summary>
@@ -1653,24 +1653,24 @@ public class UtilityFunc : MonoBehaviour
 	/// <returns>The list.</returns>
 	public static int[] SkillList ()
 	{
-		int[] arr = null;
+		int[] skillIDs = null;
 		DbAccess db = new DbAccess (PreDbPathName ());
 		// Lists every learned skill id, or null when none are learned. FightDataRefresh relies on
 		// that null.
 		SqliteDataReader reader = db.ReadFullTable ("skill");
-		List<int> intList = null;
+		List<int> skillIDList = null;
 		while (reader.Read ()) {
-			if (intList == null) {
-				intList = new List<int> ();
+			if (skillIDList == null) {
+				skillIDList = new List<int> ();
 			}
-			int oneint = reader.GetInt32 (reader.GetOrdinal ("ids"));
-			intList.Add (oneint);
+			int skillID = reader.GetInt32 (reader.GetOrdinal ("ids"));
+			skillIDList.Add (skillID);
 		}
-		if (intList != null) {
-			arr = intList.ToArray ();
+		if (skillIDList != null) {
+			skillIDs = skillIDList.ToArray ();
 		}
 		db.CloseSqlConnection ();
-		return arr;
+		return skillIDs;
 	}
 	#endregion
 	#region 装备相关
@@ -1751,9 +1751,9 @@ public class UtilityFunc : MonoBehaviour
 		} else {
 			// The first record of an opponent stores gentle, lose and win in that column order
 			// after ids.
-			int oneNum = win ? 1 : 0;
+			int winNum = win ? 1 : 0;
 			int loseNum = win ? 0 : 1;
-			db.InsertInto ("fight", new string[]{ enemyIds.ToString (), gentleRound.ToString (), loseNum.ToString (), oneNum.ToString () });
+			db.InsertInto ("fight", new string[]{ enemyIds.ToString (), gentleRound.ToString (), loseNum.ToString (), winNum.ToString () });
 		}
 		db.CloseSqlConnection ();
 	}
@@ -1837,17 +1837,17 @@ public class UtilityFunc : MonoBehaviour
 		GameObject showPrefab = (GameObject)Resources.Load ("Prefabs/ShowTipText");
 		Transform showTrans = Instantiate (showPrefab.transform,
 			                      GameObject.Find ("View").transform);
-		Transform oTrans = showTrans.Find ("Tip");
-		Text tipText = oTrans.GetComponent<Text> ();
+		Transform tipTrans = showTrans.Find ("Tip");
+		Text tipText = tipTrans.GetComponent<Text> ();
 		tipText.text = tipString;
 		Sequence tipSequence = DOTween.Sequence ();
 		// DOMoveY works in world units: the tip moves to y 0 while fading in, stays for one
 		// second, then rises to y 1 while fading out. The callback destroys the object once the
 		// whole sequence ends, so each tip removes itself.
-		tipSequence.Append (oTrans.DOMoveY (0, 0.3f));
+		tipSequence.Append (tipTrans.DOMoveY (0, 0.3f));
 		tipSequence.Join (tipText.DOFade (1, 0.3f));
 		tipSequence.AppendInterval (1);
-		tipSequence.Append (oTrans.DOMoveY (1, 0.5f));
+		tipSequence.Append (tipTrans.DOMoveY (1, 0.5f));
 		tipSequence.Join (tipText.DOFade (0, 0.3f));
 		tipSequence.AppendCallback (delegate {
 			Destroy (showTrans.gameObject);
@@ -1940,12 +1940,12 @@ public class UtilityFunc : MonoBehaviour
 	{
 		GameObject dialogPrefab = (GameObject)Resources.Load ("Prefabs/Dialog");
 		Transform dialog = Instantiate (dialogPrefab.transform, new Vector3 (0, 0, 0), Quaternion.identity, parent);
-		Button leftBtn_tran = dialog.Find ("LeftBtn").GetComponent<Button> ();
-		Button rightBtn_tran = dialog.Find ("RightBtn").GetComponent<Button> ();
+		Button leftBtn = dialog.Find ("LeftBtn").GetComponent<Button> ();
+		Button rightBtn = dialog.Find ("RightBtn").GetComponent<Button> ();
 		// The listeners do not destroy the dialog. The supplied actions are responsible for
 		// closing it.
-		leftBtn_tran.onClick.AddListener (leftBtnMethod);
-		rightBtn_tran.onClick.AddListener (rightBtnMethod);
+		leftBtn.onClick.AddListener (leftBtnMethod);
+		rightBtn.onClick.AddListener (rightBtnMethod);
 		Text title = dialog.Find ("Title").GetComponent<Text> ();
 		Text content = dialog.Find ("Content").GetComponent<Text> ();
 		title.text = titleString;
@@ -2079,24 +2079,24 @@ public class UtilityFunc : MonoBehaviour
 	/// <param name="goodsID">Goods I.</param>
 	public static int GoodsAmount (int goodsID)
 	{
-		int num = 0;
+		int amount = 0;
 		// Negative ids are currencies kept in PlayerPrefs: -2 is gold and -1 is money. Other
 		// negative ids return 0. An item with no row also counts as 0.
 		if (goodsID < 0) {
 			if (goodsID == -2) {
-				num = PlayerPrefs.GetInt ("playergold");
+				amount = PlayerPrefs.GetInt ("playergold");
 			} else if (goodsID == -1) {
-				num = PlayerPrefs.GetInt ("playermoney");
+				amount = PlayerPrefs.GetInt ("playermoney");
 			}
 		} else {
 			DbAccess db = new DbAccess (PreDbPathName ());
 			SqliteDataReader reader = db.SelectWhereByOrder ("goods", new string[]{ "ids" }, new string[]{ "=" }, new string[]{ goodsID.ToString () }, new string[]{ "ids" }, true);
 			while (reader.Read ()) {
-				num = reader.GetInt32 (reader.GetOrdinal ("num"));
+				amount = reader.GetInt32 (reader.GetOrdinal ("num"));
 			}
 			db.CloseSqlConnection ();
 		}				
-		return num;
+		return amount;
 	}
 
 	/// <summary>
@@ -2276,22 +2276,22 @@ public class UtilityFunc : MonoBehaviour
 
 	public static void ChangePointGoods (PointGoodsType pointGoodsType, int GoodsNum)
 	{
-		string goodString = string.Empty;
+		string prefKey = string.Empty;
 		switch (pointGoodsType) {
 		case PointGoodsType.PointGoodsGold:
-			goodString = "playergold";
+			prefKey = "playergold";
 			break;
 		case PointGoodsType.PointGoodsMoney:
-			goodString = "playermoney";
+			prefKey = "playermoney";
 			break;
 		case PointGoodsType.PointGoodsWXD:
-			goodString = "playerWXD";
+			prefKey = "playerWXD";
 			break;
 		}
 		// An unhandled type leaves the key empty. Amounts are added with no lower bound, so
 		// negative balances are possible here.
-		int preNum = PlayerPrefs.GetInt (goodString);
-		PlayerPrefs.SetInt (goodString, preNum + GoodsNum);
+		int preNum = PlayerPrefs.GetInt (prefKey);
+		PlayerPrefs.SetInt (prefKey, preNum + GoodsNum);
 		PlayerPrefs.Save ();
 	}
 
@@ -2353,7 +2353,7 @@ public class UtilityFunc : MonoBehaviour
 	public static void ChangeEquipToZero (int star)
 	{
 		DbAccess db = new DbAccess (PreDbPathName ());
-		int numInt = 0;
+		int equipType = 0;
 		db.UpdateWhere ("goods", new string[] {
 			"num"
 		}, new string[] {
@@ -2365,7 +2365,7 @@ public class UtilityFunc : MonoBehaviour
 			"=",
 			"="
 		}, new string[] {
-			numInt.ToString (),
+			equipType.ToString (),
 			star.ToString ()
 		});
 		db.CloseSqlConnection ();
