@@ -1587,7 +1587,7 @@ public class UtilityFunc : MonoBehaviour
 	{
 		List<DbSkill> dbSkillList = null;
 		DbAccess db = new DbAccess (PreDbPathName ());
-		int heartType = 2;
+		int heartType = (int)SkillType.SkillTypeHeart;
 		// Usable skills are those that are not Heart skills (type 2) and not currently equipped
 		// (use 0), ordered by star.
 		SqliteDataReader reader = db.SelectWhereByOrder ("skill", new string[]{ "type", "use"}, new string[]{ "!=", "="}, new string[]{ heartType.ToString (), "0"}, new string[]{ "star"}, false);
@@ -2353,7 +2353,7 @@ public class UtilityFunc : MonoBehaviour
 	public static void ChangeEquipToZero (int star)
 	{
 		DbAccess db = new DbAccess (PreDbPathName ());
-		int equipType = 0;
+		int equipType = (int)GoodsType.GoodsTypeEquip;
 		db.UpdateWhere ("goods", new string[] {
 			"num"
 		}, new string[] {
