@@ -1456,7 +1456,6 @@ public class FightingSC : MonoBehaviour      //战斗场景Controller
         for (int a = 0; a < skilledRoles.Count; a++)
         {
             RoleState skilledRole = skilledRoles[a];
-            SkillLevel(skillID);
             float x = skilledRole.transform.position.x;
             float y = skilledRole.transform.position.y;
 

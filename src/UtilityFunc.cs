@@ -1222,7 +1222,6 @@ public class UtilityFunc : MonoBehaviour
 		List<int> skillList = new List<int> ();
 		Role roleOC = FileC.instance.jsonRoleArr [friendID];
 		int[] skillArr = StringToIntArray (roleOC.skillList);
-		FriendLevel (friendID);
 		// The first two skills are always unlocked. Later ones appear only when the companion's
 		// state is 10. skillList must hold at least one id.
 		skillList.Add (skillArr [0]);
