@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 using Mono.Data.Sqlite;
 
 public class BagOC : MonoBehaviour
@@ -61,13 +60,7 @@ public class BagOC : MonoBehaviour
             // 660 tall gives a y of (440 - 660) / 2 = -110.
             content.anchoredPosition = new Vector2(0f, (this.bagContentH - height) / 2f);
             content.sizeDelta = new Vector2(content.rect.width, height);
-            Debug.Log(string.Concat(new object[]
-            {
-                "anchoredPositionX:",
-                content.anchoredPosition.x,
-                " content.anchoredPositionY:",
-                content.anchoredPosition.y
-            }));
+            Debug.Log("anchoredPositionX:" + content.anchoredPosition.x + " content.anchoredPositionY:" + content.anchoredPosition.y);
         }
         for (int i = 0; i < goodsList.Count; i++)
         {
